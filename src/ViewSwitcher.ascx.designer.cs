@@ -1,0 +1,8 @@
+#pragma warning disable 1591
+
+namespace Dashboard {
+    
+    
+    public partial class ViewSwitcher {
+    }
+}

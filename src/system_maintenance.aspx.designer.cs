@@ -1,0 +1,17 @@
+#pragma warning disable 1591
+
+namespace Dashboard {
+    
+    
+    public partial class system_maintenance {
+        
+        /// <summary>
+        /// form1 control.
+        /// </summary>
+        /// <remarks>
+        /// Auto-generated field.
+        /// To modify move field declaration from designer file to code-behind file.
+        /// </remarks>
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

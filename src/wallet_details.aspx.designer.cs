@@ -1,0 +1,11 @@
+namespace Dashboard
+{
+    public partial class wallet_details
+    {
+        protected global::System.Web.UI.ScriptManager ScriptManager1;
+        protected global::System.Web.UI.WebControls.Label lblMsg;
+        protected global::System.Web.UI.WebControls.Panel pnl_main;
+        protected global::System.Web.UI.WebControls.DropDownList ddlaccounts;
+        protected global::System.Web.UI.WebControls.GridView gv_wallethistory;
+    }
+}
