@@ -12,8 +12,6 @@ using System.Collections.Generic;
 using Divelements.SandRibbon;
 
 namespace Dashboard {
-    public delegate void OnClusterNodeSelected(int clusterID);
-
     /// <summary>
     /// Translucent dashed circle standing for one cluster. Clicking it expands the cluster and
     /// raises ClusterNodeSelected with its ID.

@@ -13,11 +13,6 @@ using Dashboard.SettingSvc;
 using System.Collections.ObjectModel;
 
 namespace Dashboard {
-    /// <summary>
-    /// The argument is the raw service result for the chosen run, passed as object.
-    /// </summary>
-    public delegate void OnClusterResultSelected(object clusterRuntimeSettings);
-
     public partial class MyDataTree : UserControl {
         public event OnClusterResultSelected ClusterResultSelected;
 

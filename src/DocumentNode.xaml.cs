@@ -8,11 +8,6 @@ using System.Windows.Media.Animation;
 
 namespace Dashboard {
     /// <summary>
-    /// Handlers receive only the document ID, not the node itself.
-    /// </summary>
-    public delegate void OnDocNodeSelected(int docID);
-
-    /// <summary>
     /// Small red gradient ball that raises DocNodeSelected with its DocID when clicked.
     /// </summary>
     public class DocumentNode : Canvas {

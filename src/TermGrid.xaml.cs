@@ -35,8 +35,6 @@ namespace Dashboard
         public string Title { get; set; }
     }
 
-    public delegate void OnSwitchToClusterTopView();
-
     public partial class TermGrid : UserControl
     {
         public event OnSwitchToClusterTopView SwitchToClusterTopView;

@@ -11,7 +11,7 @@ using System.Web.UI.WebControls.WebParts;
 
 using System.Data.SqlClient;
 
-namespace Dashboard
+namespace Dashboard.Model
 {
     public class WebClass2
     {

@@ -1,4 +1,3 @@
-using Dashboard.App_Code;
 using System;
 using System.Collections.Generic;
 using System.Data;

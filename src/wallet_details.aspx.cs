@@ -6,6 +6,7 @@ using System.Web.UI.WebControls;
 
 using System.Data;
 using System.Data.SqlClient;
+using Dashboard.Model;
 
 namespace Dashboard
 {

@@ -7,6 +7,7 @@ using System.Data;
 using System.Data.SqlClient;
 
 using Dashboard.Controller;
+using Dashboard.Model;
 
 
 namespace Dashboard
