@@ -266,7 +266,7 @@ namespace Dashboard
                         con.Close();
                     }
                 }
-                if (dr2.HasRows == false)
+                else
                 {
                     cmd.Dispose();
                     dr2.Dispose();

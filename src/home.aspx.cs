@@ -274,7 +274,7 @@ namespace Dashboard
 
             DataRow dr = null;
 
-            if (ddlweeklycomm.SelectedValue == null)
+            if (ddlweeklycomm.SelectedValue == "")
             {
                 cMsg = "";
 
@@ -393,7 +393,7 @@ namespace Dashboard
 
                             nWalletProductPTS = nWalletProductPV / 1440;
 
-                            if (Convert.ToBoolean(dr2["get_flag"]) == false && activationdt.ToShortDateString() == "01/01/1900")
+                            if (Convert.ToBoolean(dr2["get_flag"]) == false && activationdt.Date == new DateTime(1900, 1, 1))
                             {
                                 expirationdt = activationdt.AddYears(1);
                             }
@@ -402,6 +402,7 @@ namespace Dashboard
                             dr["svrdate"] = activationdt.ToShortDateString().Trim();
                             dr["expdate"] = expirationdt.ToShortDateString().Trim();
                             dr["idno"] = dr2["idno"].ToString().Trim();
+                            dr["recip"] = dr2["recip"].ToString().Trim();
                             dr["endbal_a"] = Convert.ToInt64(dr2["endbal_a"]);
                             dr["endbal_b"] = Convert.ToInt64(dr2["endbal_b"]);
                             dr["totalcomm"] = Convert.ToDecimal(Dashboard.WebClass1.GetTotalCommission(dr2["idno"].ToString().Trim()));
