@@ -49,7 +49,7 @@ namespace Dashboard
 
         protected void ddlaccounts_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (ddlaccounts.SelectedValue != "")
+            if (ddlaccounts.SelectedValue != "NON")
             {
                 cMsg = "";
                 LoadWallettDetails(ddlaccounts.SelectedValue.ToString().Trim());
@@ -58,6 +58,7 @@ namespace Dashboard
             {
                 cMsg = "Invalid Account";
             }
+            lblMsg.Text = cMsg;
         }
 
         protected void LoadWallettDetails(String idno)

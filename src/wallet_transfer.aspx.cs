@@ -200,7 +200,7 @@ namespace Dashboard
         {
            
             ValidateForm();
-            if (ddlDestinationIDNumber.SelectedValue == txtprimaryid.Text)
+            if (ddlDestinationIDNumber.SelectedValue == ddlaccounts.SelectedValue)
             {
                 bIsErr = true;
                 cMsg = "Invalid Transfer Fund";

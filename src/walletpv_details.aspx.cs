@@ -48,7 +48,7 @@ namespace Dashboard
 
         protected void ddlaccounts_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (ddlaccounts.SelectedValue != "")
+            if (ddlaccounts.SelectedValue != "NON")
             {
                 cMsg = "";
                 LoadWalletPV(ddlaccounts.SelectedValue.ToString().Trim());
@@ -57,6 +57,7 @@ namespace Dashboard
             {
                 cMsg = "Invalid Account";
             }
+            lblMsg.Text = cMsg;
         }
         protected void LoadWalletPV(String idno)
         {
