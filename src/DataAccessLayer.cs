@@ -23,12 +23,12 @@ namespace Dashboard
         public static DateTime dtGenesis = new DateTime(2015, 3, 10);
         public static string genesisYear = dtGenesis.Year.ToString();
         public static string genesisMonth = dtGenesis.Month.ToString();
-        public static string genesisDate = dtGenesis.Date.ToString();
+        public static string genesisDate = dtGenesis.Day.ToString();
         public static string genesisDay = genesisYear + "_" + genesisMonth + "_" + genesisDate;
         public static DateTime dtToday = DateTime.Today;
         public static string todayYear = DateTime.Today.Year.ToString();
         public static string todayMonth = DateTime.Today.Month.ToString();
-        public static string todayDate = DateTime.Today.Date.ToString();
+        public static string todayDate = DateTime.Today.Day.ToString();
         public static string today = todayYear + "_" + todayMonth + "_" + todayDate;
 
         public string _failureMessages = "";
@@ -40,7 +40,7 @@ namespace Dashboard
         public string _clientName = "";
 
         #region PRIVATE / STATIC ACCESSORS
-        public static string _connectionString = "Server=db.example;Database=<database>;Uid=<user>;Pwd=<password>";
+        public static string _connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["usagereport"].ConnectionString;
         MySqlConnection _mySqlConnection;
         MySqlCommand _mySqlCommand;
         MySqlDataReader _mySqlDataReader;
