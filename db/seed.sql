@@ -32,7 +32,7 @@ INSERT INTO system_path_url ([url], url_code, stat) VALUES ('~/images/member_atm
 GO
 INSERT INTO system_path_url ([url], url_code, stat) VALUES ('~/images/member_cardid/', 102, 1)
 GO
-INSERT INTO system_path_url ([url], url_code, stat) VALUES ('~/images/payment/', 103, 1)
+INSERT INTO system_path_url ([url], url_code, stat) VALUES ('~/images/payments/', 103, 1)
 GO
 INSERT INTO system_api_cred (api_type, api_brand, api_key, api_clientid, api_client_company) VALUES ('SMS', 'BUSYBEE', 'localkey', '1', 'DASHBOARD')
 GO

@@ -555,9 +555,6 @@ namespace Dashboard
 
         private DataTable AddRow(GridViewRow gvRow, DataTable dtItemSummary)
         {
-            DataRow[] rows = dtItemSummary.Select("itmcod = '" + gvRow.Cells[1].Text.Replace("'", "''") + "'");
-            if (rows.Length == 0)
-            {
                 dtItemSummary.Rows.Add();
                 dtItemSummary.Rows[dtItemSummary.Rows.Count - 1]["itmcod"] = gvRow.Cells[1].Text;
                 dtItemSummary.Rows[dtItemSummary.Rows.Count - 1]["partic"] = gvRow.Cells[2].Text;
@@ -565,7 +562,6 @@ namespace Dashboard
                 dtItemSummary.Rows[dtItemSummary.Rows.Count - 1]["qty"] = gvRow.Cells[4].Text;
                 dtItemSummary.Rows[dtItemSummary.Rows.Count - 1]["totpri"] = gvRow.Cells[5].Text;
                 dtItemSummary.AcceptChanges();
-            }
             return dtItemSummary;
         }
         protected void BindSecondaryGrid()

@@ -521,7 +521,9 @@ namespace Dashboard
                 {
                     lblCenterIDNo.Text = linkid;
                     lblCenterName.Text = WebClass1.GetMemberName(linkid);
-                    lblCenterPackage.Text = linkpackage;
+                    lblCenterPackage.Text = WebClass1.GetMemberPackageByIDnumber(linkid);
+                    lblCenterDownline.Text = WebClass1.GetRemainingPoints(linkid);
+                    lblCenterPaydate.Text = FindMyUpline(linkid)[5];
                 }
 
                 GetGenea(lblCenterIDNo.Text);
@@ -592,6 +594,7 @@ namespace Dashboard
                 lblCenterName.Text = WebClass1.GetMemberName(dr["idno"].ToString().Trim());
                 lblCenterPackage.Text = WebClass1.GetMemberPackageByIDnumber(lblCenterIDNo.Text.ToString().Trim());
                 lblCenterDownline.Text = WebClass1.GetRemainingPoints(lblCenterIDNo.Text.ToString().Trim());
+                lblCenterPaydate.Text = String.Format("{0:d}", Convert.ToDateTime(dr["mdate"]));
             }
             dt2.Clear();
             dt2.Dispose();
@@ -882,6 +885,7 @@ namespace Dashboard
                 {
                     bit = false;
                     cMsg = "No Downlines Found";
+                    cIdNo = primaryid;
                 }
                 cmd.Dispose();
                 dr.Close();
@@ -1140,7 +1144,7 @@ namespace Dashboard
                     paydate = cReturned1[6];
                     paytyp = cReturned1[7];
                     spno = cReturned1[8];
-                    if (uplno.Trim().Length > 0)
+                    if (idno.Trim().Length > 0)
                     {
                         dr1 = dt.NewRow();
                         dr1["ctr"] = ctr;
@@ -1198,6 +1202,7 @@ namespace Dashboard
                 lblCenterName.Text = WebClass1.GetMemberName(lblCenterIDNo.Text.ToString().Trim());
                 lblCenterPackage.Text = WebClass1.GetMemberPackageByIDnumber(lblCenterIDNo.Text.ToString().Trim());
                 lblCenterDownline.Text = WebClass1.GetRemainingPoints(lblCenterIDNo.Text.ToString().Trim());
+                lblCenterPaydate.Text = FindMyUpline(lblCenterIDNo.Text)[5];
                 GetGenea(txtFindIDNumber.Text);
                 lblMsg.Text = "";
             }
@@ -1206,6 +1211,7 @@ namespace Dashboard
                 lblCenterIDNo.Text = "";
                 lblCenterName.Text = "";
                 lblCenterPackage.Text = "";
+                if (cMsg.Length <= 0) cMsg = "ID Number is not in your downline!";
             }
             lblMsg.Text = cMsg;
         }

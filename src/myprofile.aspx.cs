@@ -30,6 +30,7 @@ namespace Dashboard
         {
             if (!IsPostBack)
             {
+                LoadCountryMobileCode();
                 GetSessionID();
                 Session["img_front"] = null;
                 Session["img_back"] = null;
@@ -44,7 +45,6 @@ namespace Dashboard
                 Session["temp_idcfilepath_front"] = null;
                 Session["temp_idcfilepath_back"] = null;
                 btnaddbank.Enabled = false;
-                LoadCountryMobileCode();
             }
         }
 
@@ -364,6 +364,7 @@ namespace Dashboard
             else if (!bIsErr)
             {
                 UpdateInformation();
+                return;
             }
             lblpfMsg.Text = cMsg;
         }
@@ -509,7 +510,7 @@ namespace Dashboard
                     {
                         int iUpdated = 0;
                         string new_pword = "";
-                        new_pword = WebClass1.StringToCodedValue(txtnewpassword.Text);
+                        new_pword = WebClass1.StringToCodedValue(txtnewpassword.Text.Trim());
 
                         SqlCommand cmd2 = new SqlCommand("update web_users set codedpword=@new_codedpword where usrname=@usrname and codedpword=@old_codedpword", conn2);
                         cmd2.Parameters.Add("@new_codedpword", SqlDbType.Char).Value = new_pword;
@@ -1094,7 +1095,7 @@ namespace Dashboard
 
                 HttpPostedFile postedFile = (HttpPostedFile)Session["img_idcfront"];
                 origFilename = Server.MapPath(download_path) + my_filename + ".jpg";
-                Session["img_idcfront_fullpath"] = fullpath_idstorage + my_filename + ".jpg";
+                Session["img_idcfront_fullpath"] = download_path + my_filename + ".jpg";
                 postedFile.SaveAs(origFilename);
                 cMsg = "";
                 bIsErr = false;

@@ -481,18 +481,12 @@ namespace Dashboard
             string path = Server.MapPath(WebClass1.GetSystemPath(103));
             string filepath = path + Path.GetFileName(images);
 
-            Session["filename"] = images.ToString().Trim();
-            Session["filepath"] = filepath.ToString().Trim();
-
+            Directory.CreateDirectory(path);
             if (ddlPaymentMode.SelectedValue == "NON")
             {
                 bIsErr = true;
                 ddlPaymentMode.Focus();
                 cMsg = "Invalid Payment Mode!";
-            }
-            else if (!Directory.Exists(path))
-            {
-                Directory.CreateDirectory(path);
             }
             else if (string.IsNullOrEmpty(FileUpload.FileName))
             {
@@ -504,6 +498,8 @@ namespace Dashboard
             else if (bIsErr == false)
             {
                 FileUpload.SaveAs(path + Path.GetFileName(images));
+                Session["filename"] = images.ToString().Trim();
+                Session["filepath"] = filepath.ToString().Trim();
                 img_payment.ImageUrl = "~/images/payments/" + images;
             }
             lblMsg.Text = cMsg;

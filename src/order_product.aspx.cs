@@ -421,7 +421,7 @@ namespace Dashboard
                     pnl_item_list.Enabled = false;
                     btnnewtrans.Enabled = true;
                     btnvv4.Enabled = false;
-                    if (n>0)
+                    if (n>0 && i == rows)
                     {
                         message = SMS_Controller.CreateMessage("SMS", "SendSMS", "VELRARO", txtrefno.Text.ToString().Trim(), txtprimaryid.Text.ToString().Trim(), 4);
                     }
@@ -627,11 +627,6 @@ namespace Dashboard
 
         private DataTable AddRow(GridViewRow gvRow, DataTable dtItemSummary)
         {
-            DataRow[] foundRows;
-            //The filter Select method is to find the rows in the dtItemSummary data table where itmcod = gvRow item code.
-            foundRows = dtItemSummary.Select("itmcod = '" + gvRow.Cells[1].Text + "'");
-            if (foundRows.Length == 0) // if none found, add a new row.
-            {
                 dtItemSummary.Rows.Add();
                 dtItemSummary.Rows[dtItemSummary.Rows.Count - 1]["itmcod"] = gvRow.Cells[1].Text;
                 dtItemSummary.Rows[dtItemSummary.Rows.Count - 1]["partic"] = gvRow.Cells[2].Text;
@@ -640,7 +635,6 @@ namespace Dashboard
                 dtItemSummary.Rows[dtItemSummary.Rows.Count - 1]["qty"] = gvRow.Cells[5].Text;
                 dtItemSummary.Rows[dtItemSummary.Rows.Count - 1]["totpri"] = gvRow.Cells[6].Text;
                 dtItemSummary.AcceptChanges();
-            }
             return dtItemSummary;
         }
 
