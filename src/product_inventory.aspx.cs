@@ -116,7 +116,7 @@ namespace Dashboard
             DataRow Dr = null;
             var selectstr = "";
 
-            if (ddloption.SelectedValue == "1")
+            if (ddloption.SelectedValue != "2")
             {
                 selectstr = "SELECT refno, trandate, itmcod, partic, selpri, qty, netamt FROM i_itemhist2 WHERE idno=@idno and trantype='200' and iscancel='0' ORDER BY trandate";
             }
@@ -131,8 +131,7 @@ namespace Dashboard
             {
                 SqlCommand cmd = new SqlCommand(selectstr, cn);
 
-                // Parameters are added only for options 1 and 2, matching the two query texts;
-                // option 0 builds no query.
+                // Parameters match the two query texts: option 2 adds the date range.
                 if (ddloption.SelectedValue == "2")
                 {
                     cmd.Parameters.Add("@idno", SqlDbType.Char).Value = ddlaccounts.SelectedValue.ToString().Trim();
@@ -142,7 +141,7 @@ namespace Dashboard
                     cmd.Parameters.Add("@dfrom", SqlDbType.SmallDateTime).Value = txtFrom.Text.ToString().Trim();
                     cmd.Parameters.Add("@dto", SqlDbType.SmallDateTime).Value = txtTo.Text.ToString().Trim();
                 }
-                else if (ddloption.SelectedValue == "1")
+                else
                 {
                     cmd.Parameters.Add("@idno", SqlDbType.Char).Value = ddlaccounts.SelectedValue.ToString().Trim();
                 }
