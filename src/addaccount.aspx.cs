@@ -22,18 +22,18 @@ namespace Dashboard
 
         public string cBDate = "";
 
-        public string gCurrentFname = "";
-        public string gCurrentSname = "";
-        public string gCurrentMname = "";
-        public string gCurrentRecip = "";
-        public string gCurrentPrimaryID = "";
-        public string gCurrentSpno = "";
-        public string gCurrentSpnoName = "";
-        public string gCurrentUplno = "";
-        public string gCurrentUplnoName = "";
+        public string gCurrentFname { get { return Convert.ToString(ViewState["gCurrentFname"]); } set { ViewState["gCurrentFname"] = value; } }
+        public string gCurrentSname { get { return Convert.ToString(ViewState["gCurrentSname"]); } set { ViewState["gCurrentSname"] = value; } }
+        public string gCurrentMname { get { return Convert.ToString(ViewState["gCurrentMname"]); } set { ViewState["gCurrentMname"] = value; } }
+        public string gCurrentRecip { get { return Convert.ToString(ViewState["gCurrentRecip"]); } set { ViewState["gCurrentRecip"] = value; } }
+        public string gCurrentPrimaryID { get { return Convert.ToString(ViewState["gCurrentPrimaryID"]); } set { ViewState["gCurrentPrimaryID"] = value; } }
+        public string gCurrentSpno { get { return Convert.ToString(ViewState["gCurrentSpno"]); } set { ViewState["gCurrentSpno"] = value; } }
+        public string gCurrentSpnoName { get { return Convert.ToString(ViewState["gCurrentSpnoName"]); } set { ViewState["gCurrentSpnoName"] = value; } }
+        public string gCurrentUplno { get { return Convert.ToString(ViewState["gCurrentUplno"]); } set { ViewState["gCurrentUplno"] = value; } }
+        public string gCurrentUplnoName { get { return Convert.ToString(ViewState["gCurrentUplnoName"]); } set { ViewState["gCurrentUplnoName"] = value; } }
 
         public bool bIsErr;
-        public int gCurrentGrp = 0;
+        public int gCurrentGrp { get { return Convert.ToInt32(ViewState["gCurrentGrp"]); } set { ViewState["gCurrentGrp"] = value; } }
         protected void CheckSponsorNo()
         {
             string sponsor_name = WebClass1.GetMemberName(txtspno.Text.ToString().Trim());
@@ -68,11 +68,11 @@ namespace Dashboard
                 command.Parameters.Add("@trandate", SqlDbType.DateTime).Value = trandate;
                 command.Parameters.Add("@refno", SqlDbType.Char).Value = refno;
                 command.Parameters.Add("@spno", SqlDbType.Char).Value = txtspno.Text.ToString().Trim();
-                command.Parameters.Add("@uplno_m1", SqlDbType.Char).Value = txtuplno.Text.ToString().Trim();
-                command.Parameters.Add("@grp", SqlDbType.SmallInt).Value = txtgrp.Text.ToString().Trim();
+                command.Parameters.Add("@uplno_m1", SqlDbType.Char).Value = uplno_m1.ToString().Trim();
+                command.Parameters.Add("@grp", SqlDbType.SmallInt).Value = grp;
                 command.Parameters.Add("@activeno", SqlDbType.Char).Value = activeno;
                 command.Parameters.Add("@pinno", SqlDbType.Char).Value = pinno;
-                command.Parameters.Add("@idno", SqlDbType.Char).Value = txtIDNo.Text.ToString().Trim();
+                command.Parameters.Add("@idno", SqlDbType.Char).Value = idno.ToString().Trim();
                 command.Parameters.Add("@primaryid", SqlDbType.Char).Value = txtprimaryid.Text.ToString().Trim();
                 command.Parameters.Add("@fname", SqlDbType.VarChar).Value = this.gCurrentFname.ToString().Trim();
                 command.Parameters.Add("@sname", SqlDbType.VarChar).Value = this.gCurrentSname.ToString().Trim();

@@ -197,7 +197,7 @@ namespace Dashboard
                                 cMsg = "Card is Canceled!";
                                 bIsErr = true;
                             }
-                            else if (Convert.ToString(dr["account_type"]) == "Add")
+                            else if (Convert.ToString(dr["account_type"]) == "ADD")
                             {
                                 pnl_controlpanel.Enabled = false;
                                 cMsg = "This Activation Code is for Additional Account!";
@@ -948,16 +948,16 @@ namespace Dashboard
                 SqlCommand cm1 = new SqlCommand("insert into registration" +
                     " (svrdate,trandate,refno,spno,uplno_m1,grp,activeno,pinno" +
                     " ,idno,primaryid,sname,fname,mname,recip,bdate " +
-                    ", age,sex,cstat,country,mobileno,emailadd,pkagecod,heads" +
+                    ", age,sex,cstat,country,mobile_countrycode,mobileno,emailadd,pkagecod,heads" +
                     ",regdate,usrname,codedpword,ismultiple_head,head_ctr,homadd)" +
                     " VALUES (@svrdate,@trandate,@refno,@spno,@uplno_m1,@grp,@activeno,@pinno" +
                     ",@idno,@primaryid,@sname,@fname,@mname,@recip,@bdate " +
-                    ", @age,@sex,@cstat,@country,@mobileno,@emailadd,@pkagecod,@heads" +
+                    ", @age,@sex,@cstat,@country,@mobile_countrycode,@mobileno,@emailadd,@pkagecod,@heads" +
                     ",@regdate,@usrname,@codedpword,@ismultiple_head,@head_ctr,@homadd)", cn1);
                 cm1.Parameters.Add("@svrdate", SqlDbType.DateTime).Value = dSvrDate;
                 cm1.Parameters.Add("@trandate", SqlDbType.DateTime).Value = trandate;
                 cm1.Parameters.Add("@refno", SqlDbType.Char).Value = refno;
-                cm1.Parameters.Add("@spno", SqlDbType.Char).Value = txtSponsorNo.Text.ToString().Trim();
+                cm1.Parameters.Add("@spno", SqlDbType.Char).Value = spno.ToString().Trim();
                 cm1.Parameters.Add("@uplno_m1", SqlDbType.Char).Value = uplno_m1;
                 cm1.Parameters.Add("@grp", SqlDbType.SmallInt).Value = grp;
                 cm1.Parameters.Add("@activeno", SqlDbType.Char).Value = activeno;
@@ -973,13 +973,14 @@ namespace Dashboard
                 cm1.Parameters.Add("@sex", SqlDbType.SmallInt).Value = sex;
                 cm1.Parameters.Add("@cstat", SqlDbType.SmallInt).Value = cstat;
                 cm1.Parameters.Add("@country", SqlDbType.VarChar).Value = country;
+                cm1.Parameters.Add("@mobile_countrycode", SqlDbType.VarChar).Value = mobile_countrycode;
                 cm1.Parameters.Add("@mobileno", SqlDbType.Char).Value = txtmobileno.Text.ToString().Trim();
                 cm1.Parameters.Add("@emailadd", SqlDbType.VarChar).Value = emailadd;
                 cm1.Parameters.Add("@homadd", SqlDbType.VarChar).Value = txtaddress.Text.ToString().Trim();
                 cm1.Parameters.Add("@pkagecod", SqlDbType.Char).Value = pkagecod;
                 cm1.Parameters.Add("@heads", SqlDbType.SmallInt).Value = heads;
                 cm1.Parameters.Add("@regdate", SqlDbType.DateTime).Value = regdate;
-                cm1.Parameters.Add("@usrname", SqlDbType.VarChar).Value = txtUserName.Text.ToString().Trim();
+                cm1.Parameters.Add("@usrname", SqlDbType.VarChar).Value = usrname.ToString().Trim();
                 cm1.Parameters.Add("@codedpword", SqlDbType.VarChar).Value = WebClass1.StringToCodedValue(txtPassword.Text.Trim());
                 cm1.Parameters.Add("@ismultiple_head", SqlDbType.Bit).Value = ismultiple_head;
                 cm1.Parameters.Add("@head_ctr", SqlDbType.SmallInt).Value = head_ctr;
