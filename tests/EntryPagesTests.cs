@@ -135,7 +135,8 @@ namespace Dashboard.Tests
                                 "VALUES (@p, @i, @f, @t, @d, @g, @d + @g, 10, @d + @g - 10, 0, 0)";
             Db.Exec(week, "@p", idno, "@i", idno, "@f", new DateTime(2031, 1, 6), "@t", new DateTime(2031, 1, 12), "@d", 100m, "@g", 50m);
             Db.Exec(week, "@p", idno, "@i", second, "@f", new DateTime(2031, 1, 13), "@t", new DateTime(2031, 1, 19), "@d", 200m, "@g", 0m);
-            Db.Exec("INSERT INTO monthst (idno, netcomm, iscancel) VALUES (@i, 30, 0)", "@i", second);
+            Db.Exec("INSERT INTO monthst (idno, datefrom, dateto, netcomm, iscancel) VALUES (@i, @f, @t, 30, 0)",
+                    "@i", second, "@f", new DateTime(2031, 1, 1), "@t", new DateTime(2031, 1, 31));
             Db.Exec("INSERT INTO profit_wallet (idno, amt, iscancel) VALUES (@i, 500, 0)", "@i", idno);
             Db.Exec("INSERT INTO profit_wallet (idno, amt, iscancel) VALUES (@i, 250, 0)", "@i", second);
 
@@ -175,7 +176,7 @@ namespace Dashboard.Tests
             Assert.StartsWith("Desktop view", web.Text("viewSwitcher"));
 
             string link = Regex.Match(web.Html, "<div id=\"viewSwitcher\">.*?href=\"([^\"]*)\"", RegexOptions.Singleline).Groups[1].Value;
-            web.Get(System.Web.HttpUtility.HtmlDecode(link).TrimStart('/'));
+            web.Get(System.Net.WebUtility.HtmlDecode(link).TrimStart('/'));
             Assert.EndsWith("home.aspx", web.Url);
             Assert.StartsWith("Mobile view", web.Text("viewSwitcher"));
         }

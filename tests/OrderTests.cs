@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Net.Http;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Web;
 using Xunit;
 
 namespace Dashboard.Tests
@@ -54,7 +54,7 @@ namespace Dashboard.Tests
         static string Option(WebFormClient web, string list, string text)
         {
             string select = Regex.Match(web.Html, "<select[^>]*name=\"[^\"]*\\$" + list + "\".*?</select>", RegexOptions.Singleline).Value;
-            return HttpUtility.HtmlDecode(Regex.Match(select, "<option[^>]*value=\"([^\"]*)\"[^>]*>" + Regex.Escape(text) + "</option>").Groups[1].Value);
+            return WebUtility.HtmlDecode(Regex.Match(select, "<option[^>]*value=\"([^\"]*)\"[^>]*>" + Regex.Escape(text) + "</option>").Groups[1].Value);
         }
 
         static int Rows(WebFormClient web, string grid)

@@ -53,7 +53,7 @@ namespace Dashboard.Tests
         internal static string Value(string html, string id)
         {
             var tag = Regex.Match(html, "<input[^>]*id=\"(?:\\w+_)*" + id + "\"[^>]*>").Value;
-            return System.Web.HttpUtility.HtmlDecode(Regex.Match(tag, "value=\"([^\"]*)\"").Groups[1].Value);
+            return System.Net.WebUtility.HtmlDecode(Regex.Match(tag, "value=\"([^\"]*)\"").Groups[1].Value);
         }
 
         static string Selected(string html, string id)

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
-using System.Web;
 
 namespace Dashboard.Tests
 {
@@ -49,7 +48,7 @@ namespace Dashboard.Tests
                 values["__EVENTTARGET"] = NameOf(eventTarget);
                 values["__EVENTARGUMENT"] = eventArgument;
             }
-            var action = HttpUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
+            var action = WebUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
             var target = new Uri(new Uri(Url), action);
             HttpContent content;
             if (files == null)
@@ -68,7 +67,7 @@ namespace Dashboard.Tests
         public string Text(string id)
         {
             var m = Regex.Match(Html, "<(\\w+)[^>]*id=\"(?:\\w+_)*" + id + "\"[^>]*>(.*?)</\\1>", RegexOptions.Singleline);
-            return HttpUtility.HtmlDecode(Regex.Replace(m.Groups[2].Value, "<[^>]+>", " ")).Trim();
+            return WebUtility.HtmlDecode(Regex.Replace(m.Groups[2].Value, "<[^>]+>", " ")).Trim();
         }
 
         string Read(HttpResponseMessage response)
@@ -76,7 +75,7 @@ namespace Dashboard.Tests
             Html = response.Content.ReadAsStringAsync().Result;
             Url = response.RequestMessage.RequestUri.ToString();
             if (response.StatusCode == HttpStatusCode.InternalServerError)
-                throw new Exception("Server error at " + Url + ": " + Regex.Match(Html, "<title>(.*?)</title>", RegexOptions.Singleline).Groups[1].Value);
+                throw new Exception("Server error at " + Url + ": " + Regex.Match(Html, "<h2>(.*?)</h2>", RegexOptions.Singleline).Groups[1].Value);
             return Html;
         }
 
@@ -110,14 +109,14 @@ namespace Dashboard.Tests
                 if (chosen != null) values[m.Groups[1].Value] = Attr(chosen, "value");
             }
             foreach (Match m in Regex.Matches(Html, "<textarea[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</textarea>", RegexOptions.Singleline))
-                values[m.Groups[1].Value] = HttpUtility.HtmlDecode(m.Groups[2].Value);
+                values[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
             return values;
         }
 
         static string Attr(string tag, string name)
         {
             var m = Regex.Match(tag, "\\s" + name + "=\"([^\"]*)\"");
-            return m.Success ? HttpUtility.HtmlDecode(m.Groups[1].Value) : null;
+            return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
         }
     }
 
