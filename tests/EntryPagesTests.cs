@@ -12,18 +12,13 @@ namespace Dashboard.Tests
     {
         static readonly Random random = new Random();
 
-        static string Md5(string s)
-        {
-            using (var md5 = MD5.Create())
-                return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(s))).Replace("-", "").ToLowerInvariant();
-        }
 
         /// <summary>A member account (member_h) under primaryid, activated on mdate.</summary>
         static void Account(string primaryid, string idno, string recip, DateTime mdate, bool getFlag = true)
         {
             Db.Exec("INSERT INTO member_h (primaryid, idno, svrdate, mdate, expdate, bdate, fname, sname, mname, recip, endbal_a, endbal_b, codedidno, get_flag) " +
                     "VALUES (@p, @i, @d, @d, @e, @d, @f, 'Tester', '', @r, 10, 20, @c, @g)",
-                    "@p", primaryid, "@i", idno, "@d", mdate, "@e", DateTime.Today.AddYears(2), "@f", "Ed" + idno, "@r", recip, "@c", Md5(idno), "@g", getFlag);
+                    "@p", primaryid, "@i", idno, "@d", mdate, "@e", DateTime.Today.AddYears(2), "@f", "Ed" + idno, "@r", recip, "@c", Db.Md5(idno), "@g", getFlag);
         }
 
         /// <summary>A new member with a web login (user name = idno, password "pw"), logged in.</summary>
@@ -32,7 +27,7 @@ namespace Dashboard.Tests
             idno = "E" + random.Next(1000000, 9999999);
             Account(idno, idno, "Tester, Ed", DateTime.Today);
             Db.Exec("INSERT INTO web_users (isactive, idno, usrname, codedidno, codedusrname, codedpword) VALUES (1, @i, @i, @c, @c, @w)",
-                    "@i", idno, "@c", Md5(idno), "@w", Md5("pw"));
+                    "@i", idno, "@c", Db.Md5(idno), "@w", Db.Md5("pw"));
             var web = new WebFormClient();
             web.Login(idno, "pw");
             return web;

@@ -26,11 +26,6 @@ namespace Dashboard.Tests
             }
         }
 
-        static string Md5(string s)
-        {
-            using (var md5 = MD5.Create())
-                return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(s))).Replace("-", "").ToLowerInvariant();
-        }
 
         /// <summary>A member with a mobile number and a web login (user name = idno, password "pw"), logged in;
         /// with three accounts under it, so its member discount is item_discounts' row for head_count 3.</summary>
@@ -41,10 +36,10 @@ namespace Dashboard.Tests
             for (int i = 0; i < accounts; i++)
                 Db.Exec("INSERT INTO member_h (primaryid, idno, refno, codedidno, fname, sname, mname, recip, svrdate, mdate, paydate, expdate, bdate) " +
                         "VALUES (@p, @i, @r, @c, 'Olga', 'Buyer', 'M', 'Olga M Buyer', @d, @d, @d, @e, @d)",
-                        "@p", idno, "@i", i == 0 ? idno : "Q" + Digits(7), "@r", "OM" + Digits(13), "@c", Md5(idno), "@d", DateTime.Today, "@e", DateTime.Today.AddYears(2));
+                        "@p", idno, "@i", i == 0 ? idno : "Q" + Digits(7), "@r", "OM" + Digits(13), "@c", Db.Md5(idno), "@d", DateTime.Today, "@e", DateTime.Today.AddYears(2));
             Db.Exec("INSERT INTO member_o (idno, mobile_countrycode, mobileno) VALUES (@i, '63', @m)", "@i", idno, "@m", mobile);
             Db.Exec("INSERT INTO web_users (isactive, idno, usrname, codedidno, codedusrname, codedpword) VALUES (1, @i, @i, @c, @c, @w)",
-                    "@i", idno, "@c", Md5(idno), "@w", Md5("pw"));
+                    "@i", idno, "@c", Db.Md5(idno), "@w", Db.Md5("pw"));
             var web = new WebFormClient();
             web.Login(idno, "pw");
             return web;
@@ -65,9 +60,8 @@ namespace Dashboard.Tests
 
         static List<string> SmsTo(string mobile)
         {
-            string file = Path.Combine(Environment.GetEnvironmentVariable("STATE") ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", ".run"), "sms.jsonl");
             var lines = new List<string>();
-            foreach (string line in File.Exists(file) ? File.ReadAllLines(file) : new string[0])
+            foreach (string line in Db.SmsLog().Split('\n'))
                 if (line.Contains("\"num\":\"63" + mobile + "\"")) lines.Add(line);
             return lines;
         }

@@ -15,7 +15,6 @@ namespace Dashboard.Tests
 
         static readonly Random rnd = new Random();
 
-        static string Md5(string s) => string.Concat(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(s)).Select(b => b.ToString("x2")));
 
         /// <summary>A new member (ID K + 7 digits, name "MEMBER id") and a second account under it, logged in on web; returns both IDs.</summary>
         static string[] LoggedIn(WebFormClient web)
@@ -25,9 +24,9 @@ namespace Dashboard.Tests
             foreach (var i in ids)
                 Db.Exec("INSERT INTO member_h (refno, primaryid, old_primaryid, codedidno, idno, sname, fname, mname, recip, svrdate, mdate, paydate, bdate, expdate, pkagecod, pts, grp, isterminated) " +
                         "VALUES (@r, @p, @p, @c, @i, 'TEST', @i, 'M', @n, @d, @d, @d, @d, @x, 'STARTER', 100, 1, 0)",
-                        "@r", "R" + i, "@p", p, "@c", Md5(i), "@i", i, "@n", "MEMBER " + i, "@d", new DateTime(2023, 1, 1, 0, i == p ? 0 : 1, 0), "@x", DateTime.Now.AddYears(1));
+                        "@r", "R" + i, "@p", p, "@c", Db.Md5(i), "@i", i, "@n", "MEMBER " + i, "@d", new DateTime(2023, 1, 1, 0, i == p ? 0 : 1, 0), "@x", DateTime.Now.AddYears(1));
             Db.Exec("INSERT INTO web_users (refno, idno, codedidno, usrname, codedusrname, codedpword, isactive) VALUES (@r, @i, @c, @i, @cu, @cp, 1)",
-                    "@r", "R" + p, "@i", p, "@c", Md5(p), "@cu", Md5(p.ToLower()), "@cp", Md5("pw"));
+                    "@r", "R" + p, "@i", p, "@c", Db.Md5(p), "@cu", Db.Md5(p.ToLower()), "@cp", Db.Md5("pw"));
             web.Login(p.ToLower(), "pw");
             return ids;
         }

@@ -17,15 +17,6 @@ namespace Dashboard.Tests
             lock (random) return prefix + random.Next(0, 1000000).ToString("D" + (8 - prefix.Length));
         }
 
-        internal static string Md5(string s)
-        {
-            using (var md5 = MD5.Create())
-            {
-                var sb = new StringBuilder();
-                foreach (var b in md5.ComputeHash(Encoding.UTF8.GetBytes(s))) sb.Append(b.ToString("x2"));
-                return sb.ToString();
-            }
-        }
 
         /// <summary>A member (member_h, member_o) with a web login whose user name is its ID.
         /// complete: the contact details that unlock the ID-card panel and lock the personal ones.</summary>
@@ -36,7 +27,7 @@ namespace Dashboard.Tests
                     "bdate, svrdate, mdate, paydate, expdate, pkagecod, pkagedes, pts, endbal_a, endbal_b, areacode, isterminated) VALUES " +
                     "(@idno, @primaryid, @primaryid, @coded, @idno, @primaryid, @upline, @grp, 'CRUZ', 'JUAN', 'S', @recip, " +
                     "@bdate, @mdate, @mdate, @mdate, @expdate, 'STARTER', 'STARTER PACKAGE', 100, 300, 200, '000', 0)",
-                    "@idno", idno, "@primaryid", primaryid ?? idno, "@coded", Md5(idno), "@upline", upline, "@grp", grp,
+                    "@idno", idno, "@primaryid", primaryid ?? idno, "@coded", Db.Md5(idno), "@upline", upline, "@grp", grp,
                     "@recip", "MEMBER " + idno, "@bdate", new DateTime(1980, 5, 17), "@mdate", mdate ?? new DateTime(2024, 2, 3),
                     "@expdate", new DateTime(2099, 12, 31));
             Db.Exec("INSERT INTO member_o (refno, idno, sex, cstat, nationality, mobile_countrycode, mobileno, emailadd, homadd, " +
@@ -46,7 +37,7 @@ namespace Dashboard.Tests
                     "@person", complete ? "MARIA CRUZ" : "", "@phone", complete ? "9181234567" : "");
             Db.Exec("INSERT INTO web_users (refno, idno, codedidno, usrname, codedusrname, codedpword, usrtyp, isactive) VALUES " +
                     "(@idno, @idno, @coded, @idno, @user, @pword, 'U', 1)",
-                    "@idno", idno, "@coded", Md5(idno), "@user", Md5(idno), "@pword", Md5(password));
+                    "@idno", idno, "@coded", Db.Md5(idno), "@user", Db.Md5(idno), "@pword", Db.Md5(password));
         }
 
         /// <summary>The value of the input (text box, button) with the given ID.</summary>
@@ -168,7 +159,7 @@ namespace Dashboard.Tests
             web.Post("btnupdatepassword", new Dictionary<string, string> {
                 { "txtoldpassword", "guess" }, { "txtnewpassword", "newpass1" }, { "txtconfirmpassword", "newpass1" } });
             Assert.Equal("Invalid user name/password", web.Text("lblpwMsg"));
-            Assert.Equal(Md5("oldpass1"), Db.Scalar("SELECT codedpword FROM web_users WHERE idno=@id", "@id", id).ToString().Trim());
+            Assert.Equal(Db.Md5("oldpass1"), Db.Scalar("SELECT codedpword FROM web_users WHERE idno=@id", "@id", id).ToString().Trim());
         }
     }
 }

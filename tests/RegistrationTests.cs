@@ -53,14 +53,6 @@ namespace Dashboard.Tests
 
         static string Mobile() { return Id("9", 10); }
 
-        // The messages the SMS gateway stand-in received ($STATE/sms.jsonl).
-        static string SmsLog()
-        {
-            string state = Environment.GetEnvironmentVariable("STATE") ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", ".run");
-            string file = Path.Combine(state, "sms.jsonl");
-            return File.Exists(file) ? File.ReadAllText(file) : "";
-        }
-
         static WebFormClient SignUp(string[] card, string mobileno)
         {
             string sponsor = Member("SPONSOR", null);
@@ -86,7 +78,7 @@ namespace Dashboard.Tests
             Assert.Equal(true, Db.Scalar("select istaken from dealcard where refno=@r", "@r", card[0]));
             Assert.Equal(1, Db.Scalar("select count(*) from member_h where refno=@r and idno=@i", "@r", card[0], "@i", card[3]));
             Assert.Equal(1, Db.Scalar("select count(*) from web_users where usrname=@u and idno=@i", "@u", "u" + card[3], "@i", card[3]));
-            Assert.Contains("\"num\":\"63" + mobileno + "\"", SmsLog());
+            Assert.Contains("\"num\":\"63" + mobileno + "\"", Db.SmsLog());
 
             var login = new WebFormClient();
             login.Login("u" + card[3], "secret1");
@@ -104,7 +96,7 @@ namespace Dashboard.Tests
             Assert.Equal(3, Db.Scalar("select count(distinct idno) from member_h where refno=@r", "@r", card[0]));
             Assert.Equal(2, Db.Scalar("select count(*) from member_h where refno=@r and uplno_m1=@i and grp in (1,2)", "@r", card[0], "@i", card[3]));
             Assert.Equal(3, Db.Scalar("select count(*) from registration where refno=@r and isposted=1 and mobile_countrycode='63'", "@r", card[0]));
-            Assert.Contains("\"num\":\"63" + mobileno + "\"", SmsLog());
+            Assert.Contains("\"num\":\"63" + mobileno + "\"", Db.SmsLog());
         }
 
         [Fact]
@@ -145,7 +137,7 @@ namespace Dashboard.Tests
             Assert.Contains("genealogy.aspx", web.Url);
             Assert.Equal(1, Db.Scalar("select count(*) from member_h where refno=@r and idno=@i and uplno_m1=@p and grp=2 and primaryid=@p", "@r", card[0], "@i", card[3], "@p", primary));
             Assert.Equal(2, Db.Scalar("select count(distinct idno) from member_h where refno=@r and uplno_m1=@i", "@r", card[0], "@i", card[3]));
-            Assert.Contains("\"num\":\"63" + mobileno + "\"", SmsLog());
+            Assert.Contains("\"num\":\"63" + mobileno + "\"", Db.SmsLog());
         }
 
         [Fact]
@@ -183,13 +175,13 @@ namespace Dashboard.Tests
         {
             // The page sends the encashment message of the seeded member 01000000 (reference E0027938).
             const string sms = "{\"num\":\"639171234567\",\"msg\":\"Your encashment of 850.00 for ID 01000000";
-            int before = Regex.Matches(SmsLog(), Regex.Escape(sms)).Count;
+            int before = Regex.Matches(Db.SmsLog(), Regex.Escape(sms)).Count;
             var web = new WebFormClient();
             web.Login("admin", "admin123");
             web.Get("test_sms.aspx");
             web.Post("Button1");
             Assert.Equal("OK", Regex.Match(Regex.Match(web.Html, "<input[^>]*TextBox1[^>]*>").Value, "value=\"([^\"]*)\"").Groups[1].Value);
-            Assert.Equal(before + 1, Regex.Matches(SmsLog(), Regex.Escape(sms)).Count);
+            Assert.Equal(before + 1, Regex.Matches(Db.SmsLog(), Regex.Escape(sms)).Count);
         }
     }
 }

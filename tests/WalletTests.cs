@@ -18,14 +18,13 @@ namespace Dashboard.Tests
 
         public static string NewId(string prefix) { lock (rnd) return prefix + rnd.Next(1000000, 9999999); }
 
-        public static string Md5(string s) => string.Concat(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(s)).Select(b => b.ToString("x2")));
 
         /// <summary>Adds a member_h row: idno, its primary id, refno R+idno, registered at the given minute.</summary>
         public static void Add(string idno, string primaryid, int minute = 0)
         {
             Db.Exec("INSERT INTO member_h (refno, primaryid, old_primaryid, codedidno, idno, sname, fname, mname, recip, svrdate, mdate, paydate, expdate, bdate, pkagecod, pts, grp, isterminated) " +
                     "VALUES (@refno, @p, @p, @c, @i, 'TEST', @i, 'M', @recip, @d, @d, @d, @exp, @d, 'STARTER', 100, 1, 0)",
-                    "@refno", "R" + idno, "@p", primaryid, "@c", Md5(idno), "@i", idno, "@recip", "MEMBER " + idno,
+                    "@refno", "R" + idno, "@p", primaryid, "@c", Db.Md5(idno), "@i", idno, "@recip", "MEMBER " + idno,
                     "@d", new DateTime(2023, 1, 1).AddMinutes(minute), "@exp", DateTime.Now.AddYears(1));
         }
 
@@ -37,7 +36,7 @@ namespace Dashboard.Tests
             Add(s, p, 1);
             Db.Exec("INSERT INTO member_o (refno, idno, mobile_countrycode, mobileno, isverified) VALUES (@r, @i, '63', '09170000001', 1)", "@r", "R" + p, "@i", p);
             Db.Exec("INSERT INTO web_users (refno, idno, codedidno, usrname, codedusrname, codedpword, isactive) VALUES (@r, @i, @c, @u, @cu, @cp, 1)",
-                    "@r", "R" + p, "@i", p, "@c", Md5(p), "@u", p, "@cu", Md5(p.ToLower()), "@cp", Md5("pw"));
+                    "@r", "R" + p, "@i", p, "@c", Db.Md5(p), "@u", p, "@cu", Db.Md5(p.ToLower()), "@cp", Db.Md5("pw"));
             web.Login(p.ToLower(), "pw");
             return new[] { p, s };
         }
@@ -99,8 +98,7 @@ namespace Dashboard.Tests
             web.Post("btnConfirm");
             Assert.Contains("home.aspx", web.Url);
             Assert.Equal(-850m, Convert.ToDecimal(Db.Scalar("SELECT netamt FROM profit_wallet WHERE refno=@r AND idno=@i AND amt=-1000 AND trantype=200", "@r", refno, "@i", ids[0])));
-            var sms = Path.Combine(Environment.GetEnvironmentVariable("STATE") ?? ".run", "sms.jsonl");
-            Assert.Contains("850.00 for ID " + ids[0], File.ReadAllText(sms));
+            Assert.Contains("850.00 for ID " + ids[0], Db.SmsLog());
         }
 
         [Fact]

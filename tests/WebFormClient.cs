@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Security.Cryptography;
+using System.Text;
 using System.Text.RegularExpressions;
 
 namespace Dashboard.Tests
@@ -138,6 +141,20 @@ namespace Dashboard.Tests
             using (var cn = new SqlConnection(ConnectionString))
             using (var cmd = Command(cn, sql, nameValuePairs))
                 return cmd.ExecuteScalar();
+        }
+
+        /// <summary>Lower-case hex MD5 of the UTF-8 text, the form in which the site keeps coded IDs, user names and passwords.</summary>
+        public static string Md5(string text)
+        {
+            using (var md5 = MD5.Create())
+                return string.Concat(md5.ComputeHash(Encoding.UTF8.GetBytes(text)).Select(b => b.ToString("x2")));
+        }
+
+        /// <summary>The messages the SMS gateway stand-in recorded ($STATE/sms.jsonl, a JSON line each).</summary>
+        public static string SmsLog()
+        {
+            string file = Path.Combine(Environment.GetEnvironmentVariable("STATE") ?? ".run", "sms.jsonl");
+            return File.Exists(file) ? File.ReadAllText(file) : "";
         }
 
         static SqlCommand Command(SqlConnection cn, string sql, object[] nameValuePairs)
