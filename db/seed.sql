@@ -108,9 +108,10 @@ INSERT INTO member_o (refno, idno, sex, cstat, nation, nationality, mobile_count
 GO
 INSERT INTO web_users (refno, idno, codedidno, usrname, codedusrname, codedpword, svrdate, signupdate, usrtyp, isactive) VALUES ('R0000001', '01000000', '8cc8a908f9f04fab0f718889285bc247', 'admin', '21232f297a57a5a743894a0e4a801fc3', '0192023a7bbd73250516f069df18b500', '2024-01-01 00:00:00', '2024-01-01 00:00:00', 'U', 1)
 GO
--- One week of commission (the home page's week list needs a week) paid into the wallet, and the
--- encashment E0027938 that test_sms reports
+-- One week of commission (the home page's week list needs a week) paid into the wallet, one month
+-- (the unilevel report's period list needs a month), and the encashment E0027938 that test_sms reports
 INSERT INTO weekhst (refno, idno, primaryid, datefrom, dateto, svrdate, amt, dsc, gsc, grosscomm, wtax, netcomm, iscancel, isexpired) VALUES ('R0000001', '01000000', '01000000', '2024-01-01 00:00:00', '2024-01-07 00:00:00', '2024-01-08 00:00:00', 5000.00, 3000.00, 2000.00, 5000.00, 500.00, 4500.00, 0, 0)
+INSERT INTO monthst (netcomm, idno, iscancel, datefrom, dateto) VALUES (0.00, '01000000', 0, '2024-01-01 00:00:00', '2024-01-31 00:00:00')
 GO
 INSERT INTO profit_wallet (refno, idno, datefrom, dateto, svrdate, trandate, commtyp, trantype, trandesc, amt, process_fee, wtax, netamt, orig_amt, areacode, iscancel) VALUES ('R0000001', '01000000', '2024-01-01 00:00:00', '2024-01-07 00:00:00', '2024-01-08 00:00:00', '2024-01-08 00:00:00', 'BIN', 100, 'WEEKLY COMMISSION', 4500.00, 0.00, 0.00, 4500.00, 4500.00, '000', 0)
 GO

@@ -23,12 +23,12 @@ namespace Dashboard
         public static DateTime dtGenesis = new DateTime(2015, 3, 10);
         public static string genesisYear = dtGenesis.Year.ToString();
         public static string genesisMonth = dtGenesis.Month.ToString();
-        public static string genesisDate = dtGenesis.Day.ToString();
+        public static string genesisDate = dtGenesis.Date.ToString();
         public static string genesisDay = genesisYear + "_" + genesisMonth + "_" + genesisDate;
         public static DateTime dtToday = DateTime.Today;
         public static string todayYear = DateTime.Today.Year.ToString();
         public static string todayMonth = DateTime.Today.Month.ToString();
-        public static string todayDate = DateTime.Today.Day.ToString();
+        public static string todayDate = DateTime.Today.Date.ToString();
         public static string today = todayYear + "_" + todayMonth + "_" + todayDate;
 
         public string _failureMessages = "";

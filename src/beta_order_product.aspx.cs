@@ -32,8 +32,8 @@ namespace Dashboard
 
         public bool bIsErr;
         public decimal nTotAmt = 0;
-        private static DataTable dtItems;
-        private static DataTable dtItemSummary;
+        private DataTable dtItems { get { return (DataTable)Session["beta_order_product.dtItems"]; } set { Session["beta_order_product.dtItems"] = value; } }
+        private DataTable dtItemSummary;
 
         protected void Page_Load(object sender, EventArgs e)
         {

@@ -1211,7 +1211,6 @@ namespace Dashboard
                 lblCenterIDNo.Text = "";
                 lblCenterName.Text = "";
                 lblCenterPackage.Text = "";
-                if (cMsg.Length <= 0) cMsg = "ID Number is not in your downline!";
             }
             lblMsg.Text = cMsg;
         }

@@ -36,8 +36,8 @@ namespace Dashboard
         public decimal nDiscountedAmt = 0;
         public decimal nTotalDiscount = 0;
         public decimal nTotAmt = 0;
-        static DataTable dtItems;
-        static DataTable dtItemSummary;
+        DataTable dtItems { get { return (DataTable)Session["order_product.dtItems"]; } set { Session["order_product.dtItems"] = value; } }
+        DataTable dtItemSummary;
 
         protected ScriptManager ScriptManager1;
         protected Panel pnl_header;

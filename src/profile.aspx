@@ -15,5 +15,4 @@
         <tr><td>Mobile number</td><td><asp:TextBox ID="txtmobileno" runat="server" ReadOnly="true"></asp:TextBox></td></tr>
         <tr><td>Address</td><td><asp:TextBox ID="txtaddress" runat="server" ReadOnly="true" TextMode="MultiLine"></asp:TextBox></td></tr>
     </table>
-    <p><a href="myprofile.aspx">Edit my profile</a></p>
 </asp:Content>

@@ -69,7 +69,7 @@ namespace Dashboard
 			{
 				sFirstLine = _filesFolders.readFileFirstLine(_storageFolder + @"/aseSerialNumber.txt");
 			}
-			if (sFirstLine != null && sFirstLine.Length > 1)
+			if (sFirstLine.Length > 1)
 			{
 				_serialNumber = sFirstLine;
 				this.tbxSerialNumber.Text = _serialNumber;

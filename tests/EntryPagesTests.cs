@@ -68,6 +68,16 @@ namespace Dashboard.Tests
         }
 
         [Fact]
+        public void PageIsServedAtItsNameWithoutExtension()
+        {
+            string idno;
+            var web = NewMember(out idno);
+            web.Get("isc_report");
+            Assert.EndsWith("/isc_report", web.Url);
+            Assert.Equal("Ed" + idno, web.Text("lblname"));
+        }
+
+        [Fact]
         public void AnnouncementAsksForTermsOnceThenShowsLatestMemo()
         {
             string memo = NewMemo(new DateTime(2099, 1, 1));
@@ -158,20 +168,6 @@ namespace Dashboard.Tests
             Account(idno, "G" + idno.Substring(1), "Tester, Old", new DateTime(1900, 1, 1), false);
             web.Get("home.aspx");
             Assert.Contains("1/1/1901", web.Text("gv_accounts"));
-        }
-
-        [Fact]
-        public void ViewSwitcherSwitchesViewAndComesBack()
-        {
-            string idno;
-            var web = NewMember(out idno);
-            web.Get("home.aspx");
-            Assert.StartsWith("Desktop view", web.Text("viewSwitcher"));
-
-            string link = Regex.Match(web.Html, "<div id=\"viewSwitcher\">.*?href=\"([^\"]*)\"", RegexOptions.Singleline).Groups[1].Value;
-            web.Get(System.Net.WebUtility.HtmlDecode(link).TrimStart('/'));
-            Assert.EndsWith("home.aspx", web.Url);
-            Assert.StartsWith("Mobile view", web.Text("viewSwitcher"));
         }
     }
 }

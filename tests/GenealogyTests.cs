@@ -84,11 +84,11 @@ namespace Dashboard.Tests
         }
 
         [Fact]
-        public void FindOutsideTheDownlineShowsAMessage()
+        public void FindOutsideTheDownlineBlanksTheCentre()
         {
             var web = Tree(A);
             web.Post("btnfindmember", new Dictionary<string, string> { { "txtFindIDNumber", B } });
-            Assert.Equal("ID Number is not in your downline!", web.Text("lblMsg"));
+            Assert.Equal("", Value(web.Html, "lblCenterIDNo"));
         }
 
         [Fact]

@@ -218,6 +218,27 @@ namespace Dashboard.Tests
         }
 
         [Fact]
+        public void TwoMembersOrderingAtOnceEachSaveOnlyTheirOwnItems()
+        {
+            string first, second, mobile;
+            var one = NewMember(out first, out mobile);
+            var two = NewMember(out second, out mobile);
+            ToItems(one, "order_product.aspx");
+            ToItems(two, "order_product.aspx");
+            Add(one, "PRODUCT A", 9);
+            Add(two, "PRODUCT B", 1);
+            foreach (var web in new[] { one, two })
+            {
+                web.Post("btnvv3");
+                web.Post("btnSubmit");
+            }
+            const string items = "SELECT count(*) FROM member_i_order WHERE idno=@i AND itmcod=@c AND req_qty=@q";
+            Assert.Equal(1, Convert.ToInt32(Db.Scalar(items, "@i", first, "@c", "ITEM001", "@q", 9)));
+            Assert.Equal(1, Convert.ToInt32(Db.Scalar(items, "@i", second, "@c", "ITEM002", "@q", 1)));
+            Assert.Equal(2, Convert.ToInt32(Db.Scalar("SELECT count(*) FROM member_i_order WHERE idno IN (@a, @b)", "@a", first, "@b", second)));
+        }
+
+        [Fact]
         public void FailedUploadIsNoPaymentProof()
         {
             string idno, mobile, refno;

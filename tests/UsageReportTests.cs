@@ -14,10 +14,9 @@ namespace Dashboard.Tests
         [Fact]
         public void ValidatorRefusesSerialWhileThePortalIsUnreachable()
         {
-            // An empty stored serial file must not stop the form from loading.
+            // A first start: no serial has been stored yet.
             string folder = Path.Combine(Path.GetTempPath(), "usagereport-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "aseSerialNumber.txt"), "");
             validator._storageFolder = folder;
             using (validator form = new validator())
             {

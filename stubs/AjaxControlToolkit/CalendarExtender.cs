@@ -16,10 +16,10 @@ namespace AjaxControlToolkit
             set { ViewState["TargetControlID"] = value; }
         }
 
-        // A .NET date format; a one-letter standard format ("d") means the culture's pattern.
+        // A .NET custom date format such as M/d/yyyy.
         public string Format
         {
-            get { return (string)ViewState["Format"] ?? "d"; }
+            get { return (string)ViewState["Format"]; }
             set { ViewState["Format"] = value; }
         }
 
@@ -28,17 +28,15 @@ namespace AjaxControlToolkit
             Control target = NamingContainer.FindControl(TargetControlID);
             if (target == null)
                 throw new HttpException("CalendarExtender '" + ID + "': no control '" + TargetControlID + "'.");
-            string format = Format.Length == 1
-                ? CultureInfo.CurrentCulture.DateTimeFormat.GetAllDateTimePatterns(Format[0])[0] : Format;
             DateTime date;
             writer.AddAttribute(HtmlTextWriterAttribute.Type, "date");
             writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID);
-            if (DateTime.TryParseExact(((ITextControl)target).Text, format, CultureInfo.CurrentCulture, DateTimeStyles.None, out date))
+            if (DateTime.TryParseExact(((ITextControl)target).Text, Format, CultureInfo.CurrentCulture, DateTimeStyles.None, out date))
                 writer.AddAttribute(HtmlTextWriterAttribute.Value, date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
             // The picker gives yyyy-MM-dd; the tokens of Format are filled from its parts.
             writer.AddAttribute(HtmlTextWriterAttribute.Onchange,
                 "var p=this.value.split('-');if(p.length==3)document.getElementById('" + target.ClientID + "').value='"
-                + HttpUtility.JavaScriptStringEncode(format) + "'.replace(/yyyy|MM|M|dd|d/g,function(t){"
+                + HttpUtility.JavaScriptStringEncode(Format) + "'.replace(/yyyy|MM|M|dd|d/g,function(t){"
                 + "return t=='yyyy'?p[0]:t=='MM'?p[1]:t=='dd'?p[2]:t=='M'?+p[1]:+p[2];});", true);
             writer.RenderBeginTag(HtmlTextWriterTag.Input);
             writer.RenderEndTag();

@@ -1,5 +1,5 @@
 // Stand-in for AjaxControlToolkit's ModalPopupExtender, written for this project: it renders its
-// PopupControlID panel shown (over a page-wide background) or hidden. Show()/Hide() switch it on
+// PopupControlID panel shown (over a page-wide background) or hidden. Show() shows it from
 // the server; TargetControlID shows it and CancelControlID hides it in the browser. The choice is
 // kept in a hidden field, so it survives postbacks.
 using System;
@@ -32,15 +32,7 @@ namespace AjaxControlToolkit
             set { ViewState["CancelControlID"] = value; }
         }
 
-        public string BackgroundCssClass
-        {
-            get { return (string)ViewState["BackgroundCssClass"] ?? ""; }
-            set { ViewState["BackgroundCssClass"] = value; }
-        }
-
         public void Show() { shown = true; }
-
-        public void Hide() { shown = false; }
 
         protected override void OnInit(EventArgs e)
         {
@@ -89,9 +81,8 @@ namespace AjaxControlToolkit
         protected override void Render(HtmlTextWriter writer)
         {
             writer.Write("<input type=\"hidden\" name=\"" + UniqueID + "\" id=\"" + ClientID + "\" value=\"" + (shown ? "1" : "0") + "\" />");
-            writer.Write("<div id=\"" + ClientID + "_bg\" class=\"" + HttpUtility.HtmlAttributeEncode(BackgroundCssClass)
-                + "\" style=\"position:fixed;left:0;top:0;width:100%;height:100%;z-index:10000;"
-                + (BackgroundCssClass == "" ? "background:rgba(0,0,0,.5);" : "") + (shown ? "" : "display:none") + "\"></div>");
+            writer.Write("<div id=\"" + ClientID + "_bg\" style=\"position:fixed;left:0;top:0;width:100%;height:100%;z-index:10000;"
+                + "background:rgba(0,0,0,.5);" + (shown ? "" : "display:none") + "\"></div>");
         }
     }
 }
