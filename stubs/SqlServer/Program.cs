@@ -2,7 +2,7 @@
 // System.Data.SqlClient (PRELOGIN without encryption, LOGIN7, SQL batches, RPC sp_executesql and stored
 // procedures by name) and hands the storing and querying to SQLite (Engine.cs).
 // Usage: dotnet SqlServer.dll [--port 14330] --db <file.sqlite> [--schema db/schema.sql] [--seed db/seed.sql]
-// (env SQL_PORT sets the port too; with --schema/--seed the database file is made fresh from them).
+// (env SQL_PORT sets the port too); the database file is made fresh, from the schema and seed scripts.
 using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
@@ -26,7 +26,7 @@ static class Program
                 case "--seed": seed = args[++i]; break;
                 default: port = int.TryParse(args[i], out p) ? p : throw new ArgumentException("unknown argument " + args[i]); break;
             }
-        var db = new Engine(dbFile, schema != null || seed != null);
+        var db = new Engine(dbFile);
         int failed = (schema != null ? db.Load(schema) : 0) + (seed != null ? db.Load(seed) : 0);
         if (failed > 0) { Console.Error.WriteLine($"{failed} statement(s) failed to load"); return 1; }
         var listener = new TcpListener(IPAddress.Loopback, port);
@@ -41,22 +41,22 @@ static class Program
 }
 
 // Token stream writer (little-endian) with TDS string forms.
-sealed class W : BinaryWriter
+sealed class TokenWriter : BinaryWriter
 {
-    public W() : base(new MemoryStream()) { }
+    public TokenWriter() : base(new MemoryStream()) { }
     public byte[] Bytes => ((MemoryStream)BaseStream).ToArray();
-    public void B(string s) { Write((byte)s.Length); Write(Encoding.Unicode.GetBytes(s)); }
-    public void U(string s) { Write((ushort)s.Length); Write(Encoding.Unicode.GetBytes(s)); }
+    public void WriteBVarChar(string s) { Write((byte)s.Length); Write(Encoding.Unicode.GetBytes(s)); }
+    public void WriteUsVarChar(string s) { Write((ushort)s.Length); Write(Encoding.Unicode.GetBytes(s)); }
     public void Done(byte token, int status, int cmd, long count) { Write(token); Write((ushort)status); Write((ushort)cmd); Write(count); }
 }
 
 sealed class Session
 {
     static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 }; // SQL_Latin1_General_CP1_CI_AS
-    static readonly Encoding Cp = Encoding.GetEncoding(1252);
+    static readonly Encoding Windows1252 = Encoding.GetEncoding(1252);
     readonly Stream s;
     readonly Engine db;
-    byte[] d; int pos; // request being parsed
+    byte[] message; int pos; // request being parsed
 
     public Session(Stream s, Engine db) { this.s = s; this.db = db; }
 
@@ -72,7 +72,7 @@ sealed class Session
             var b = new byte[(h[2] << 8 | h[3]) - 8];
             if (!Fill(b, b.Length)) return -1;
             ms.Write(b);
-            if ((h[1] & 1) != 0) { d = ms.ToArray(); pos = 0; return h[0]; }
+            if ((h[1] & 1) != 0) { message = ms.ToArray(); pos = 0; return h[0]; }
         }
     }
 
@@ -94,25 +94,25 @@ sealed class Session
         int type;
         while ((type = ReadMessage()) >= 0)
         {
-            var w = new W();
+            var w = new TokenWriter();
             try
             {
                 switch (type)
                 {
                     case 0x12: PreLogin(w); break;
                     case 0x10: Login(w); break;
-                    case 0x01: pos = BitConverter.ToInt32(d, 0); Results(w, db.Batch(Encoding.Unicode.GetString(d, pos, d.Length - pos), new()), false); break;
+                    case 0x01: pos = BitConverter.ToInt32(message, 0); Results(w, db.Batch(Encoding.Unicode.GetString(message, pos, message.Length - pos), new()), false); break;
                     case 0x03: Rpc(w); break;
                     case 0x06: w.Done(0xFD, 0x20, 0, 0); break; // attention
                     default: w.Done(0xFD, 0, 0, 0); break;
                 }
             }
-            catch (Exception e) when (e is not IOException) { w = new W(); Results(w, new() { new Result { Error = e.Message } }, type == 3); }
+            catch (Exception e) when (e is not IOException) { w = new TokenWriter(); Results(w, new() { new Result { Error = e.Message } }, type == 3); }
             Send(w.Bytes);
         }
     }
 
-    static void PreLogin(W w)
+    static void PreLogin(TokenWriter w)
     {
         // VERSION 15.0.2000, ENCRYPTION = NOT_SUP, INSTOPT, THREADID (empty), MARS off
         byte[][] opts = { new byte[] { 15, 0, 0x07, 0xD0, 0, 0 }, new byte[] { 2 }, new byte[] { 0 }, Array.Empty<byte>(), new byte[] { 0 } };
@@ -122,40 +122,40 @@ sealed class Session
         foreach (var o in opts) w.Write(o);
     }
 
-    void Login(W w)
+    void Login(TokenWriter w)
     {
-        int off = BitConverter.ToUInt16(d, 68), len = BitConverter.ToUInt16(d, 70);
-        var dbName = len > 0 ? Encoding.Unicode.GetString(d, off, len * 2) : "master";
+        int off = BitConverter.ToUInt16(message, 68), len = BitConverter.ToUInt16(message, 70);
+        var dbName = len > 0 ? Encoding.Unicode.GetString(message, off, len * 2) : "master";
         EnvChange(w, 1, dbName, "master");
         w.Write((byte)0xE3); w.Write((ushort)8); w.Write((byte)7); w.Write((byte)5); w.Write(Collation); w.Write((byte)0);
         EnvChange(w, 2, "us_english", "");
         const string prog = "Microsoft SQL Server";
-        w.Write((byte)0xAD); w.Write((ushort)(10 + prog.Length * 2)); w.Write((byte)1); w.Write(new byte[] { 0x74, 0, 0, 4 }); w.B(prog); w.Write(new byte[] { 15, 0, 0x07, 0xD0 });
+        w.Write((byte)0xAD); w.Write((ushort)(10 + prog.Length * 2)); w.Write((byte)1); w.Write(new byte[] { 0x74, 0, 0, 4 }); w.WriteBVarChar(prog); w.Write(new byte[] { 15, 0, 0x07, 0xD0 });
         EnvChange(w, 4, "4096", "4096");
         w.Done(0xFD, 0, 0, 0);
     }
 
-    static void EnvChange(W w, byte type, string nv, string ov)
+    static void EnvChange(TokenWriter w, byte type, string nv, string ov)
     {
-        w.Write((byte)0xE3); w.Write((ushort)(3 + 2 * (nv.Length + ov.Length))); w.Write(type); w.B(nv); w.B(ov);
+        w.Write((byte)0xE3); w.Write((ushort)(3 + 2 * (nv.Length + ov.Length))); w.Write(type); w.WriteBVarChar(nv); w.WriteBVarChar(ov);
     }
 
-    byte U8() => d[pos++];
-    int U16() { pos += 2; return BitConverter.ToUInt16(d, pos - 2); }
-    string Ucs(int chars) { pos += chars * 2; return Encoding.Unicode.GetString(d, pos - chars * 2, chars * 2); }
-    byte[] Take(int n) { pos += n; return d[(pos - n)..pos]; }
+    byte ReadByte() => message[pos++];
+    int ReadUInt16() { pos += 2; return BitConverter.ToUInt16(message, pos - 2); }
+    string ReadUnicode(int chars) { pos += chars * 2; return Encoding.Unicode.GetString(message, pos - chars * 2, chars * 2); }
+    byte[] Take(int n) { pos += n; return message[(pos - n)..pos]; }
 
-    void Rpc(W w)
+    void Rpc(TokenWriter w)
     {
-        pos = BitConverter.ToInt32(d, 0);
-        int n = U16();
-        string name = n == 0xFFFF ? (U16() == 10 ? "sp_executesql" : "?") : Ucs(n);
-        U16(); // option flags
+        pos = BitConverter.ToInt32(message, 0);
+        int n = ReadUInt16();
+        string name = n == 0xFFFF ? (ReadUInt16() == 10 ? "sp_executesql" : "?") : ReadUnicode(n);
+        ReadUInt16(); // option flags
         var vals = new List<(string Name, object Value)>();
-        while (pos < d.Length && d[pos] != 0x80 && d[pos] != 0xFF)
+        while (pos < message.Length && message[pos] != 0x80 && message[pos] != 0xFF)
         {
-            var pn = Ucs(U8()).ToLowerInvariant();
-            U8(); // status flags
+            var pn = ReadUnicode(ReadByte()).ToLowerInvariant();
+            ReadByte(); // status flags
             vals.Add((pn, Value()));
         }
         List<Result> rs;
@@ -169,11 +169,11 @@ sealed class Session
     // Reads a parameter's TYPE_INFO and value; returns a value for SQLite (long, double, string, ISO date text or null).
     object Value()
     {
-        byte t = U8();
+        byte t = ReadByte();
         switch (t)
         {
-            case 0x30: return (long)U8();
-            case 0x32: return (long)U8();
+            case 0x30: return (long)ReadByte();
+            case 0x32: return (long)ReadByte();
             case 0x34: return (long)BitConverter.ToInt16(Take(2));
             case 0x38: return (long)BitConverter.ToInt32(Take(4));
             case 0x7F: return BitConverter.ToInt64(Take(8));
@@ -181,22 +181,22 @@ sealed class Session
             case 0x3D: case 0x3A: return Date(Take(t == 0x3D ? 8 : 4));
             case 0x26: case 0x68: case 0x6D: case 0x6F:
                 {
-                    U8(); int len = U8();
+                    ReadByte(); int len = ReadByte();
                     if (len == 0) return null;
                     var b = Take(len);
                     return t == 0x6F ? Date(b) : t == 0x6D ? (len == 4 ? BitConverter.ToSingle(b) : BitConverter.ToDouble(b)) : (object)(len switch { 1 => b[0], 2 => BitConverter.ToInt16(b), 4 => BitConverter.ToInt32(b), _ => BitConverter.ToInt64(b) });
                 }
             case 0x6A: case 0x6C:
                 {
-                    U8(); U8(); int scale = U8(), len = U8();
+                    ReadByte(); ReadByte(); int scale = ReadByte(), len = ReadByte();
                     if (len == 0) return null;
                     var m = new BigInteger(Take(len)[1..], isUnsigned: true);
                     var v = (double)m / Math.Pow(10, scale);
-                    return d[pos - len] == 0 ? -v : v;
+                    return message[pos - len] == 0 ? -v : v;
                 }
             case 0xA7: case 0xAF: case 0xE7: case 0xEF: case 0xA5: case 0xAD:
                 {
-                    int max = U16();
+                    int max = ReadUInt16();
                     if (t is 0xA7 or 0xAF or 0xE7 or 0xEF) pos += 5; // collation
                     byte[] b;
                     if (max == 0xFFFF) // PLP
@@ -206,8 +206,8 @@ sealed class Session
                         for (int k; (k = BitConverter.ToInt32(Take(4))) != 0;) ms.Write(Take(k));
                         b = ms.ToArray();
                     }
-                    else { int len = U16(); if (len == 0xFFFF) return null; b = Take(len); }
-                    return t is 0xE7 or 0xEF ? Encoding.Unicode.GetString(b) : t is 0xA5 or 0xAD ? b : Cp.GetString(b);
+                    else { int len = ReadUInt16(); if (len == 0xFFFF) return null; b = Take(len); }
+                    return t is 0xE7 or 0xEF ? Encoding.Unicode.GetString(b) : t is 0xA5 or 0xAD ? b : Windows1252.GetString(b);
                 }
             default: throw new NotSupportedException($"parameter type 0x{t:X2}");
         }
@@ -215,11 +215,11 @@ sealed class Session
 
     static readonly DateTime Base = new(1900, 1, 1);
 
-    static string Date(byte[] b) => Engine.Fmt(b.Length == 8
+    static string Date(byte[] b) => Engine.FormatDate(b.Length == 8
         ? Base.AddDays(BitConverter.ToInt32(b)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(b, 4) * 10 / 3.0))
         : Base.AddDays(BitConverter.ToUInt16(b)).AddMinutes(BitConverter.ToUInt16(b, 2)));
 
-    void Results(W w, List<Result> rs, bool rpc)
+    void Results(TokenWriter w, List<Result> rs, bool rpc)
     {
         bool err = false;
         for (int k = 0; k < rs.Count; k++)
@@ -229,68 +229,68 @@ sealed class Session
             {
                 err = true;
                 w.Write((byte)0xAA); w.Write((ushort)(4 + 1 + 1 + 2 + r.Error.Length * 2 + 1 + 1 + 4));
-                w.Write(50000); w.Write((byte)1); w.Write((byte)16); w.U(r.Error); w.B(""); w.B(""); w.Write(0);
-                w.Done(rpc ? (byte)0xFF : (byte)0xFD, rpc ? 0x03 : 0x02, r.Cmd, 0);
+                w.Write(50000); w.Write((byte)1); w.Write((byte)16); w.WriteUsVarChar(r.Error); w.WriteBVarChar(""); w.WriteBVarChar(""); w.Write(0);
+                w.Done(rpc ? (byte)0xFF : (byte)0xFD, rpc ? 0x03 : 0x02, r.Command, 0);
                 break;
             }
-            if (r.Cols != null) Rows(w, r);
-            w.Done(rpc ? (byte)0xFF : (byte)0xFD, (r.Cmd != 0 ? 0x10 : 0) | (rpc || k < rs.Count - 1 ? 1 : 0), r.Cmd, r.Count);
+            if (r.Columns != null) Rows(w, r);
+            w.Done(rpc ? (byte)0xFF : (byte)0xFD, (r.Command != 0 ? 0x10 : 0) | (rpc || k < rs.Count - 1 ? 1 : 0), r.Command, r.Count);
         }
         if (rpc) { w.Write((byte)0x79); w.Write(err ? 1 : 0); w.Done(0xFE, err ? 2 : 0, 0xE0, 0); }
         else if (rs.Count == 0) w.Done(0xFD, 0, 0, 0);
     }
 
-    static void Rows(W w, Result r)
+    static void Rows(TokenWriter w, Result r)
     {
-        w.Write((byte)0x81); w.Write((ushort)r.Cols.Count);
-        foreach (var (name, t) in r.Cols)
+        w.Write((byte)0x81); w.Write((ushort)r.Columns.Count);
+        foreach (var (name, t) in r.Columns)
         {
             w.Write(0); w.Write((ushort)1); // user type, flags: nullable
-            switch (t.K)
+            switch (t.Kind)
             {
-                case 'i': w.Write((byte)0x26); w.Write((byte)t.N); break;
-                case 'x': w.Write((byte)0x68); w.Write((byte)1); break;
-                case 'f': w.Write((byte)0x6D); w.Write((byte)8); break;
-                case 'd': w.Write((byte)0x6A); w.Write((byte)17); w.Write((byte)Math.Clamp(t.P, 1, 38)); w.Write((byte)t.S); break;
-                case 't': w.Write((byte)0x6F); w.Write((byte)t.N); break;
-                default: w.Write((byte)(t.K == 'c' ? 0xAF : 0xA7)); w.Write((ushort)Math.Clamp(t.N, 1, 8000)); w.Write(Collation); break;
+                case Kind.Int: w.Write((byte)0x26); w.Write((byte)t.Size); break;
+                case Kind.Bit: w.Write((byte)0x68); w.Write((byte)1); break;
+                case Kind.Float: w.Write((byte)0x6D); w.Write((byte)8); break;
+                case Kind.Decimal: w.Write((byte)0x6A); w.Write((byte)17); w.Write((byte)Math.Clamp(t.Precision, 1, 38)); w.Write((byte)t.Scale); break;
+                case Kind.DateTime: w.Write((byte)0x6F); w.Write((byte)t.Size); break;
+                default: w.Write((byte)(t.Kind == Kind.Char ? 0xAF : 0xA7)); w.Write((ushort)Math.Clamp(t.Size, 1, 8000)); w.Write(Collation); break;
             }
-            w.B(name);
+            w.WriteBVarChar(name);
         }
         foreach (var row in r.Rows)
         {
             w.Write((byte)0xD1);
             for (int i = 0; i < row.Length; i++)
             {
-                var (_, t) = r.Cols[i]; var v = row[i];
-                if (v == null) { if (t.K is 'c' or 'v') w.Write((ushort)0xFFFF); else w.Write((byte)0); continue; }
-                switch (t.K)
+                var (_, t) = r.Columns[i]; var v = row[i];
+                if (v == null) { if (t.IsText) w.Write((ushort)0xFFFF); else w.Write((byte)0); continue; }
+                switch (t.Kind)
                 {
-                    case 'i':
-                        w.Write((byte)t.N); var l = (long)v;
-                        if (t.N == 1) w.Write((byte)l); else if (t.N == 2) w.Write((short)l); else if (t.N == 4) w.Write((int)l); else w.Write(l);
+                    case Kind.Int:
+                        w.Write((byte)t.Size);
+                        if (t.Size == 2) w.Write((short)(long)v); else w.Write((int)(long)v);
                         break;
-                    case 'x': w.Write((byte)1); w.Write((byte)((long)v != 0 ? 1 : 0)); break;
-                    case 'f': w.Write((byte)8); w.Write((double)v); break;
-                    case 'd':
+                    case Kind.Bit: w.Write((byte)1); w.Write((byte)((long)v != 0 ? 1 : 0)); break;
+                    case Kind.Float: w.Write((byte)8); w.Write((double)v); break;
+                    case Kind.Decimal:
                         {
-                            var n = (BigInteger)((decimal)v * (decimal)Math.Pow(10, t.S));
+                            var n = (BigInteger)((decimal)v * (decimal)Math.Pow(10, t.Scale));
                             var b = new byte[16]; BigInteger.Abs(n).TryWriteBytes(b, out _, isUnsigned: true);
                             w.Write((byte)17); w.Write((byte)(n.Sign < 0 ? 0 : 1)); w.Write(b);
                             break;
                         }
-                    case 't':
+                    case Kind.DateTime:
                         {
                             var dt = (DateTime)v;
-                            if (t.N == 8) { w.Write((byte)8); w.Write((dt.Date - Base).Days); w.Write((uint)Math.Round(dt.TimeOfDay.TotalMilliseconds * 0.3)); }
-                            else { dt = Engine.RoundMin(dt); w.Write((byte)4); w.Write((ushort)(dt.Date - Base).Days); w.Write((ushort)dt.TimeOfDay.TotalMinutes); }
+                            if (t.Size == 8) { w.Write((byte)8); w.Write((dt.Date - Base).Days); w.Write((uint)Math.Round(dt.TimeOfDay.TotalMilliseconds * 0.3)); }
+                            else { dt = Engine.RoundToMinute(dt); w.Write((byte)4); w.Write((ushort)(dt.Date - Base).Days); w.Write((ushort)dt.TimeOfDay.TotalMinutes); }
                             break;
                         }
                     default:
                         {
                             var str = (string)v;
-                            if (t.K == 'c' && str.Length < t.N) str = str.PadRight(t.N);
-                            var b = Cp.GetBytes(str); if (b.Length > 8000) b = b[..8000];
+                            if (t.Kind == Kind.Char && str.Length < t.Size) str = str.PadRight(t.Size);
+                            var b = Windows1252.GetBytes(str); if (b.Length > 8000) b = b[..8000];
                             w.Write((ushort)b.Length); w.Write(b);
                             break;
                         }
