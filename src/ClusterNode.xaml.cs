@@ -101,6 +101,9 @@ namespace Dashboard {
             ToolTipService.SetToolTip(collapsedCircle, tooltipControl);
 
             collapsedCircle.MouseLeftButtonDown += new MouseButtonEventHandler(collapsedCircle_MouseLeftButtonDown);
+
+            Children.Add(collapsedCircle);
+            Children.Add(clusterLabel);
         }
 
         private void collapsedCircle_MouseLeftButtonDown(object sender, MouseButtonEventArgs e) {
@@ -124,12 +127,21 @@ namespace Dashboard {
             this.Keywords = keywords;
             this.DocDocDistances = docDocDistances;
 
+            foreach (DocumentNode node in docNodes) {
+                Children.Remove(node);
+            }
             docNodes = new List<DocumentNode>();
             foreach (int docID in includedDocIDs) {
                 DocumentNode node = new DocumentNode();
                 node.BindData(docID, docTitles[docID]);
                 docNodes.Add(node);
+                Children.Add(node);
             }
+
+            collapsedCircle.SetValue(WidthProperty, Diameter);
+            collapsedCircle.SetValue(HeightProperty, Diameter);
+            clusterLabel.Text = "cluster " + ClusterID;
+            tooltipControl.Text = string.Format("Cluster #{0}, docs: {1}, diameter: {2}", this.ClusterID, this.docNodes.Count, this.Diameter);
 
             Draw();
         }
@@ -149,7 +161,7 @@ namespace Dashboard {
             } else {
                 collapsedCircle.Visibility = Visibility.Collapsed;
                 foreach (DocumentNode node in docNodes) {
-                    node.Visibility = Visibility.Collapsed;
+                    node.Visibility = Visibility.Visible;
                 }
             }
         }

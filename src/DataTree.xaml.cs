@@ -91,8 +91,8 @@ namespace Dashboard {
             }
 
             if (clusterRootNode != null) {
-                // A null result leaves the Clusters root empty and unexpanded.
-                if (e.Result != null) {
+                // A failed call or a null result leaves the Clusters root empty and unexpanded.
+                if (e.Error == null && e.Result != null) {
                     clusterRootNode.HasChildren = true;
                     foreach (string clustStratName in e.Result) {
                         Liquid.Node node = new Liquid.Node(clustStratName, clustStratName);
@@ -133,7 +133,9 @@ namespace Dashboard {
         }
 
         void client_GetClusteringOutputCompleted(object sender, GetClusteringOutputCompletedEventArgs e) {
-            if (ClusterResultSelected != null) {
+            if (e.Error != null) {
+                MessageBox.Show(e.Error.Message);
+            } else if (ClusterResultSelected != null) {
                 ClusterResultSelected(e.Result);
             }
         }

@@ -42,8 +42,8 @@ namespace Dashboard {
             RadialGradientBrush rGradientBrush = new RadialGradientBrush(centerColor, borderColor);
 
             docBall = new System.Windows.Shapes.Ellipse();
-            docBall.SetValue(WidthProperty, 10);
-            docBall.SetValue(HeightProperty, 10);
+            docBall.SetValue(WidthProperty, 10.0);
+            docBall.SetValue(HeightProperty, 10.0);
 
             docBall.Fill = rGradientBrush;
             docBall.Stroke = new SolidColorBrush(borderColor);
@@ -56,6 +56,9 @@ namespace Dashboard {
             ToolTipService.SetToolTip(docBall, toolTipControl);
 
             docBall.MouseLeftButtonDown += new MouseButtonEventHandler(docBall_MouseLeftButtonDown);
+
+            Children.Add(docBall);
+            Children.Add(docLabel);
         }
 
         void docBall_MouseLeftButtonDown(object sender, MouseButtonEventArgs e) {
@@ -71,6 +74,8 @@ namespace Dashboard {
         public void BindData(int docID, string docTitle) {
             DocID = docID;
             DocTitle = docTitle;
+            docLabel.Text = "Doc " + DocID;
+            toolTipControl.Text = DocTitle;
         }
 
     }
