@@ -22,13 +22,13 @@ namespace Dashboard
         /// </summary>
         public static DateTime dtGenesis = new DateTime(2015, 3, 10);
         public static string genesisYear = dtGenesis.Year.ToString();
-        public static string genesisMonth = dtGenesis.Month.ToString();
-        public static string genesisDate = dtGenesis.Date.ToString();
+        public static string genesisMonth = dtGenesis.Month.ToString("00");
+        public static string genesisDate = dtGenesis.Day.ToString("00");
         public static string genesisDay = genesisYear + "_" + genesisMonth + "_" + genesisDate;
         public static DateTime dtToday = DateTime.Today;
         public static string todayYear = DateTime.Today.Year.ToString();
-        public static string todayMonth = DateTime.Today.Month.ToString();
-        public static string todayDate = DateTime.Today.Date.ToString();
+        public static string todayMonth = DateTime.Today.Month.ToString("00");
+        public static string todayDate = DateTime.Today.Day.ToString("00");
         public static string today = todayYear + "_" + todayMonth + "_" + todayDate;
 
         public string _failureMessages = "";
@@ -318,14 +318,16 @@ namespace Dashboard
             MessageBox.Show(_clientName.ToString());
             try 
             { 
-                // Uses the static today stamp, built without zero padding, unlike the padded names
-                // from dateTimeConvertToAseString.
-                string myConnectionString = "SELECT COUNT(*) userName,activityType,logTime FROM " + today + " WHERE clientName='ZALVATIA Group'";
+                // Uses the static today stamp, padded like the names from
+                // dateTimeConvertToAseString.
+                string myConnectionString = "SELECT COUNT(*) userName,activityType,logTime FROM " + today + " WHERE clientName=@clientName";
                 _mySqlConnection.Open();
 
                 MySqlCommand myCommand = new MySqlCommand(myConnectionString, _mySqlConnection);
+                myCommand.Parameters.AddWithValue("@clientName", _clientName);
                 MySqlDataReader myReader = myCommand.ExecuteReader();
-                recordsCount = (int)myReader[0]; // available outside of this function as class attribute recordsCount
+                myReader.Read();
+                recordsCount = Convert.ToInt32(myReader[0]); // available outside of this function as class attribute recordsCount
                 if (myReader.HasRows)
                 {
                     MessageBox.Show("Number of Records: " + myReader[0]);
@@ -345,7 +347,10 @@ namespace Dashboard
         }
         public string dataTableContentsToString()
         {
-            return _dataTable.ToString();
+            string contents = "";
+            foreach (DataRow row in _dataTable.Rows)
+                contents = contents + string.Join("\t", row.ItemArray) + "\r\n";
+            return contents;
         }
         public void dataTableSchemaToString(string fileName)
         {
