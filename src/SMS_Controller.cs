@@ -72,8 +72,8 @@ namespace Dashboard
                     cmd1.Dispose();
                     sqlReader1.Dispose();
                     cn.Close();
-                    // A missing template sets the error flag, but the member query below resets it
-                    // to false when it finds rows.
+                    // A missing template sets the error flag, and the member query below then
+                    // leaves it set, so no message is sent.
                     bIsErr = true;
                 }
             }
@@ -127,7 +127,7 @@ namespace Dashboard
                 {
                     bIsErr = true;
                 }
-                if (sqlReader2.HasRows)
+                if (sqlReader2.HasRows && !bIsErr)
                 {
                     // Fields are overwritten on each row, so the last row's values are the ones
                     // used.

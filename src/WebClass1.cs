@@ -453,6 +453,7 @@ namespace Dashboard
             }
             return strFirstName;
         }
+        private static readonly object referenceLock = new object();
         /// <summary>
         /// Returns the next reference for a transaction type, made of prefix_id followed by the id
         /// value left-padded with '0' to padchar characters. For example, a prefix "AB" with id 45
@@ -464,6 +465,7 @@ namespace Dashboard
             string strPrefix="";
             string strValue = "";
             int iPad = 1;
+            lock (referenceLock)
             using (SqlConnection con = new SqlConnection(WebClass1.GetConnectionString()))
             {
                 SqlCommand cmd = new SqlCommand("select * from wa_reference_id where trantype=@trantype", con);
@@ -481,9 +483,8 @@ namespace Dashboard
                 }
                 cmd.Dispose();
                 custOrdSqlReader.Dispose();
-                // The counter is incremented on a separate connection after the read, with no
-                // transaction around the two statements. Two callers reading before either update
-                // can receive the same reference.
+                // The counter is incremented on a separate connection after the read; the lock
+                // keeps two callers from reading the same value before either update.
                 using (SqlConnection sqlDBCon = new SqlConnection(WebClass1.GetConnectionString()))
                 {
                     SqlCommand myCommand = new SqlCommand("update wa_reference_id set id = id+1 where trantype=@trantype", sqlDBCon);
@@ -1182,10 +1183,9 @@ namespace Dashboard
                     nMultiplier2 = gen.Next(1, 100000);
                     nLimit1 = gen.Next(10, (10000 + cCounter));
                     nLimit2 = gen.Next(1000, (9000000 + cCounter));
-                    // The draw falls between nLimit1 and nLimit2 + cCounter. If nLimit1 is not
-                    // below that upper bound, Random.Next throws, so the bounds rely on nLimit2
-                    // usually exceeding nLimit1.
-                    newNum2 = gen.Next(nLimit1, (nLimit2 + cCounter));
+                    // The draw falls between nLimit1 and nLimit2 + cCounter; SecureNext returns
+                    // nLimit1 when that range is empty.
+                    newNum2 = SecureNext(nLimit1, (nLimit2 + cCounter));
                     // The number is zero-padded to 8 digits. For example, 52731 becomes
                     // "00052731". Values of nine or more digits fall through to the length check
                     // below.
@@ -1890,9 +1890,6 @@ namespace Dashboard
                             if (member_name != sMem)
                             {
                                 bFlag = true; // crossline = true;
-                                // This jumps a second level up from the ancestor just read, so
-                                // each pass moves two steps up the tree.
-                                uplno_m1 = WebClass1.GetBinaryUpline(uplno_m1);
                             }
                             else
                             {
@@ -2406,8 +2403,7 @@ namespace Dashboard
             return balance;
         }
         /// <summary>
-        /// Defaults to 1 when there is no row, because ExecuteScalar returns null and
-        /// Convert.ToInt16(null) is 0. That gives 0 in this case, not 1.
+        /// Defaults to 1 when there is no row.
         /// </summary>
         public static int GetGender(string idno)
         {
@@ -2418,7 +2414,7 @@ namespace Dashboard
                 cmd.Parameters.Add("@idno", SqlDbType.VarChar).Value = idno;
                 con.Open();
                 var val = cmd.ExecuteScalar();
-                if (val != DBNull.Value)
+                if (val != null && val != DBNull.Value)
                 {
                     iVal = Convert.ToInt16(val);
                 }

@@ -462,17 +462,17 @@ namespace Dashboard
                 bool hdsmulti = heads > 1 ? true : false;
 
                 //Head Account 1;
-                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, this.gCurrentSpno, this.gCurrentUplno.ToString().Trim(), Convert.ToInt16(this.gCurrentGrp), txtActivationNo.Text, txtPinNo.Text, txtIDNo.Text, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, 0, intage, intsex, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), strusrname, strpword, hdsmulti, 1);
+                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, this.gCurrentSpno, this.gCurrentUplno.ToString().Trim(), Convert.ToInt16(this.gCurrentGrp), txtActivationNo.Text, txtPinNo.Text, txtIDNo.Text, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, intage, intsex, 0, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), strusrname, strpword, hdsmulti, 1);
 
 
                 //Head Account 2
                 String idno2 = WebClass1.GenerateNewIDNumber();
-                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, this.gCurrentSpno, txtIDNo.Text, 1, txtActivationNo.Text, txtPinNo.Text, idno2, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, 0, intage, intsex, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno2, strpword, hdsmulti, 2);
+                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, this.gCurrentSpno, txtIDNo.Text, 1, txtActivationNo.Text, txtPinNo.Text, idno2, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, intage, intsex, 0, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno2, strpword, hdsmulti, 2);
 
 
                 //Head Account 3
                 String idno3 = WebClass1.GenerateNewIDNumber();
-                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, this.gCurrentSpno, txtIDNo.Text, 2, txtActivationNo.Text, txtPinNo.Text, idno3, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, 0, intage, intsex, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno3, strpword, hdsmulti, 3);
+                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, this.gCurrentSpno, txtIDNo.Text, 2, txtActivationNo.Text, txtPinNo.Text, idno3, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, intage, intsex, 0, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno3, strpword, hdsmulti, 3);
                 rows = 1;
             }
             else if (heads == 5) //5-HEADS Account
@@ -494,25 +494,25 @@ namespace Dashboard
                 bool hdsmulti = heads > 1 ? true : false;
 
                 //Head Account 1;
-                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, this.gCurrentSpno, this.gCurrentUplno, Convert.ToInt16(this.gCurrentGrp), txtActivationNo.Text, txtPinNo.Text, txtIDNo.Text, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, 0, intage, intsex, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), strusrname, strpword, hdsmulti, 1);
+                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, this.gCurrentSpno, this.gCurrentUplno, Convert.ToInt16(this.gCurrentGrp), txtActivationNo.Text, txtPinNo.Text, txtIDNo.Text, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, intage, intsex, 0, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), strusrname, strpword, hdsmulti, 1);
 
 
                 //Head Account 2
                 String idno2 = WebClass1.GenerateNewIDNumber();
-                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, this.gCurrentSpno, txtIDNo.Text, 1, txtActivationNo.Text, txtPinNo.Text, idno2, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, 0, intage, intsex, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno2, strpword, hdsmulti, 2);
+                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, this.gCurrentSpno, txtIDNo.Text, 1, txtActivationNo.Text, txtPinNo.Text, idno2, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, intage, intsex, 0, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno2, strpword, hdsmulti, 2);
 
 
                 //Head Account 3
                 String idno3 = WebClass1.GenerateNewIDNumber();
-                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, this.gCurrentSpno, txtIDNo.Text, 2, txtActivationNo.Text, txtPinNo.Text, idno3, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, 0, intage, intsex, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno3, strpword, hdsmulti, 3);
+                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, this.gCurrentSpno, txtIDNo.Text, 2, txtActivationNo.Text, txtPinNo.Text, idno3, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, intage, intsex, 0, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno3, strpword, hdsmulti, 3);
 
                 //Head Account 4
                 String idno4 = WebClass1.GenerateNewIDNumber();
-                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, this.gCurrentSpno, idno2, 1, txtActivationNo.Text, txtPinNo.Text, idno4, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, 0, intage, intsex, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno2, strpword, hdsmulti, 4);
+                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, this.gCurrentSpno, idno2, 1, txtActivationNo.Text, txtPinNo.Text, idno4, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, intage, intsex, 0, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno2, strpword, hdsmulti, 4);
 
                 //Head Account 5
                 String idno5 = WebClass1.GenerateNewIDNumber();
-                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, this.gCurrentSpno, idno3, 2, txtActivationNo.Text, txtPinNo.Text, idno5, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, 0, intage, intsex, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno2, strpword, hdsmulti, 5);
+                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, this.gCurrentSpno, idno3, 2, txtActivationNo.Text, txtPinNo.Text, idno5, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, intage, intsex, 0, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno2, strpword, hdsmulti, 5);
                 rows = 1;
 
             }
@@ -532,34 +532,34 @@ namespace Dashboard
                 bool hdsmulti = heads > 1 ? true : false;
 
                 //Head Account 1;
-                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, this.gCurrentSpno, this.gCurrentUplno.ToString().Trim(), Convert.ToInt16(this.gCurrentGrp), txtActivationNo.Text, txtPinNo.Text, txtIDNo.Text, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, 0, intage, intsex, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), strusrname, strpword, hdsmulti, 1);
+                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, this.gCurrentSpno, this.gCurrentUplno.ToString().Trim(), Convert.ToInt16(this.gCurrentGrp), txtActivationNo.Text, txtPinNo.Text, txtIDNo.Text, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, intage, intsex, 0, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), strusrname, strpword, hdsmulti, 1);
 
 
                 //Head Account 2
                 String idno2 = WebClass1.GenerateNewIDNumber();
-                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, primaryid, txtIDNo.Text, 1, txtActivationNo.Text, txtPinNo.Text, idno2, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, 0, intage, intsex, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno2, strpword, hdsmulti, 2);
+                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, primaryid, txtIDNo.Text, 1, txtActivationNo.Text, txtPinNo.Text, idno2, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, intage, intsex, 0, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno2, strpword, hdsmulti, 2);
 
 
                 //Head Account 3
                 String idno3 = WebClass1.GenerateNewIDNumber();
-                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, primaryid, txtIDNo.Text, 2, txtActivationNo.Text, txtPinNo.Text, idno3, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, 0, intage, intsex, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno3, strpword, hdsmulti, 3);
+                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, primaryid, txtIDNo.Text, 2, txtActivationNo.Text, txtPinNo.Text, idno3, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, intage, intsex, 0, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno3, strpword, hdsmulti, 3);
 
                 //Head Account 4
                 String idno4 = WebClass1.GenerateNewIDNumber();
-                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, primaryid, idno2, 1, txtActivationNo.Text, txtPinNo.Text, idno4, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, 0, intage, intsex, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno4, strpword, hdsmulti, 4);
+                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, primaryid, idno2, 1, txtActivationNo.Text, txtPinNo.Text, idno4, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, intage, intsex, 0, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno4, strpword, hdsmulti, 4);
 
                 //Head Account 5
                 String idno5 = WebClass1.GenerateNewIDNumber();
-                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, primaryid, idno2, 2, txtActivationNo.Text, txtPinNo.Text, idno5, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, 0, intage, intsex, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno5, strpword, hdsmulti, 5);
+                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, primaryid, idno2, 2, txtActivationNo.Text, txtPinNo.Text, idno5, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, intage, intsex, 0, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno5, strpword, hdsmulti, 5);
 
 
                 //Head Account 6
                 String idno6 = WebClass1.GenerateNewIDNumber();
-                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, primaryid, idno3, 1, txtActivationNo.Text, txtPinNo.Text, idno6, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, 0, intage, intsex, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno6, strpword, hdsmulti, 6);
+                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, primaryid, idno3, 1, txtActivationNo.Text, txtPinNo.Text, idno6, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, intage, intsex, 0, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno6, strpword, hdsmulti, 6);
 
                 //Head Account 7
                 String idno7 = WebClass1.GenerateNewIDNumber();
-                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, primaryid, idno3, 2, txtActivationNo.Text, txtPinNo.Text, idno7, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, 0, intage, intsex, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno7, strpword, hdsmulti, 7);
+                SaveHeads(dSvrDate.ToShortDateString(), txtReferenceNo.Text, primaryid, idno3, 2, txtActivationNo.Text, txtPinNo.Text, idno7, primaryid, cName_lname, cName_fname, cName_mname, recip, dbday, intage, intsex, 0, strcountry, strmobileno, stremailadd, pkagecod, heads, dSvrDate.ToShortDateString(), idno7, strpword, hdsmulti, 7);
                 rows = 1;
             }
 
@@ -588,6 +588,7 @@ namespace Dashboard
 
                     System.Xml.XmlReaderSettings autoreg_settings = new System.Xml.XmlReaderSettings();
                     autoreg_settings.DtdProcessing = System.Xml.DtdProcessing.Ignore;
+                    if (url.Length > 0)
                     using (System.Xml.XmlReader autoreg_reader = System.Xml.XmlReader.Create(url, autoreg_settings))
                     {
                         var autoreg_XML = System.Xml.Linq.XElement.Load(autoreg_reader);
@@ -605,7 +606,7 @@ namespace Dashboard
             using (SqlConnection cn = new SqlConnection(cnString))
             {
                 SqlCommand command = new SqlCommand("select url from auto_url where group_id=@group_id and stat=1", cn);
-                command.Parameters.Add("@group_id", SqlDbType.SmallInt).Value = 1;
+                command.Parameters.Add("@group_id", SqlDbType.SmallInt).Value = group_id;
                 cn.Open();
 
                 object doesExist = command.ExecuteScalar();
@@ -632,13 +633,13 @@ namespace Dashboard
                 txtgrp.Text = Convert.ToString(obgrp);
 
                 txtspno.Text = Convert.ToString(obprimaryid);
-                this.gCurrentPrimaryID = obprimaryid.ToString().Trim();
+                this.gCurrentPrimaryID = Convert.ToString(obprimaryid).Trim();
 
                 CheckSponsorNo();
                 GetPrimaryIDDetails(gCurrentPrimaryID.ToString().Trim());
 
 
-                if (obprimaryid != DBNull.Value && obplcid != DBNull.Value && obgrp != DBNull.Value)
+                if (obprimaryid != null && obplcid != null && obgrp != null)
                 {
                     pnl_footer.Enabled = false;
                 }
@@ -647,14 +648,14 @@ namespace Dashboard
                     pnl_footer.Visible = true;
                 }
 
-                if (obplcid != DBNull.Value)
+                if (obplcid != null)
                 {
                     string cPlc_No = Convert.ToString(obplcid);
                     string cGrp = Convert.ToString(obgrp);
-                    this.gCurrentPrimaryID = obprimaryid.ToString().Trim();
+                    this.gCurrentPrimaryID = Convert.ToString(obprimaryid).Trim();
                     this.gCurrentUplno = cPlc_No.ToString().Trim();
                     this.gCurrentGrp = Convert.ToInt16(cGrp.ToString());
-                    if (obprimaryid != DBNull.Value && obplcid != DBNull.Value && obgrp != DBNull.Value)
+                    if (obprimaryid != null && obplcid != null && obgrp != null)
                     {
                         GetSponsorDetails();
                         txtReferenceNo.Focus();
@@ -874,9 +875,9 @@ namespace Dashboard
             if (!bIsErr)
             {
                 int day, month, year;
-                bool bdayok = Int32.TryParse("01/01/1900", out day);
-                bool bmonthok = Int32.TryParse("01/01/1900", out month);
-                bool byearok = Int32.TryParse("01/01/1900", out year);
+                bool bdayok = Int32.TryParse("01", out day);
+                bool bmonthok = Int32.TryParse("01", out month);
+                bool byearok = Int32.TryParse("1900", out year);
 
                 if (bdayok == false || bmonthok == false || byearok == false)
                 {

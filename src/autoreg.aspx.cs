@@ -276,7 +276,7 @@ namespace Dashboard
                             {
                                 cntc = System.Convert.ToInt16(objc);
                             }
-                            cmd.Dispose();
+                            cmdc.Dispose();
                             cnc.Close();
                         }
                         if (cntc > 0)

@@ -444,7 +444,7 @@ namespace Dashboard
 
                 expirationdt = Convert.ToDateTime(DataBinder.Eval(e.Row.DataItem, "expdate"));
 
-                nDays = Convert.ToInt16(DataBinder.Eval(e.Row.DataItem, "days_expired"));
+                nDays = Convert.ToInt32(DataBinder.Eval(e.Row.DataItem, "days_expired"));
 
                 nTotalCommission = nTotalCommission + Convert.ToDecimal(DataBinder.Eval(e.Row.DataItem, "totalcomm"));
 

@@ -272,7 +272,7 @@ namespace Dashboard
 
                             if (myreader["emailadd"].ToString() != "" &&
                                 myreader["mobileno"].ToString() != "" &&
-                                myreader["bdate"].ToString() != "01/01/1900" &&
+                                cBdate.Date != new DateTime(1900, 1, 1) &&
                                 myreader["contactper_emerg"].ToString() != "" &&
                                 myreader["contactno_emerg"].ToString() != "" &&
                                 myreader["homadd"].ToString() != "")
@@ -355,7 +355,7 @@ namespace Dashboard
                 ddlgender.Focus();
                 cMsg = "Invalid Gender!";
             }
-            else if (txtbdate.Text == "01/01/1900")
+            else if (txtbdate.Text == "01/01/1900" || !DateTime.TryParse(txtbdate.Text, out DateTime bdate))
             {
                 bIsErr = true;
                 txtbdate.Focus();
@@ -694,17 +694,17 @@ namespace Dashboard
                     }
                     finally
                     {
-                        cMsg = "";
                         cmd.Dispose();
                         conn.Close();
-
-                        ddlbanklist.SelectedValue = "0";
-                        txtaccountno.Text = null;
-                        txtaccountname.Text = null;
-                        GetMemberBankList(txtprimaryid.Text.ToString().Trim());
-                        Response.Redirect(Request.Url.AbsoluteUri);
-                        gv_bank_list.Focus();
                     }
+                    cMsg = "";
+
+                    ddlbanklist.SelectedValue = "0";
+                    txtaccountno.Text = null;
+                    txtaccountname.Text = null;
+                    GetMemberBankList(txtprimaryid.Text.ToString().Trim());
+                    Response.Redirect(Request.Url.AbsoluteUri);
+                    gv_bank_list.Focus();
                 }
             }
             else if (duplicate > 0)
@@ -780,16 +780,16 @@ namespace Dashboard
                     }
                     finally
                     {
-                        cMsg = "TAGINA";
                         cmd.Dispose();
                         conn.Close();
-                        ddlidlist.SelectedValue = "0";
-                        txtidcnumber.Text = null;
-                        txtidcname.Text = null;
-                        GetMemberIdentificationID(txtprimaryid.Text);
-                        Response.Redirect(Request.Url.AbsoluteUri);
-                        ddlidlist.Focus();
                     }
+                    cMsg = "TAGINA";
+                    ddlidlist.SelectedValue = "0";
+                    txtidcnumber.Text = null;
+                    txtidcname.Text = null;
+                    GetMemberIdentificationID(txtprimaryid.Text);
+                    Response.Redirect(Request.Url.AbsoluteUri);
+                    ddlidlist.Focus();
                 }
             }
             else if (duplicate > 0)
@@ -970,14 +970,14 @@ namespace Dashboard
                 conn.Close();
             }
 
-            if (txtaccountno.Text.Length < 1 || txtaccountno.Text == null)
+            if (txtaccountno.Text.Length < 5 || txtaccountno.Text == null)
             {
                 bIsErr = true;
                 cMsg = "Invalid Account Number!";
                 txtaccountno.Focus();
                 btnaddbank.Enabled = false;
             }
-            else if (txtaccountname.Text.Length < 1 || txtaccountname.Text == null)
+            else if (txtaccountname.Text.Length < 5 || txtaccountname.Text == null)
             {
                 bIsErr = true;
                 cMsg = "Invalid Account Name!";
@@ -998,10 +998,16 @@ namespace Dashboard
                 txtaccountno.Focus();
                 btnaddbank.Enabled = false;
             }
+            else if (!fileupload_front.HasFile)
+            {
+                bIsErr = true;
+                cMsg = "Please Upload Card Image!";
+                btnaddbank.Enabled = false;
+            }
             else if (ddlbanklist.SelectedValue != "0" && txtaccountno.Text.Length > 4 && txtaccountname.Text.Length > 4 && duplicate == 0)
             {
                 origFilename = "";
-                string saveName = txtprimaryid.Text.ToString().Trim() + "_" + txtaccountno.Text.ToString().Trim() + "_" + Path.GetFileName(fileupload_front.PostedFile.FileName);
+                string saveName = txtprimaryid.Text.ToString().Trim() + "_" + txtaccountno.Text.ToString().Trim() + "_" + Path.GetFileNameWithoutExtension(fileupload_front.PostedFile.FileName) + ".jpg";
                 if (saveName.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
                 {
                     bIsErr = true;
@@ -1053,14 +1059,14 @@ namespace Dashboard
             }
             // Check Values
 
-            if (txtidcnumber.Text.Length < 1 || txtidcnumber.Text == null)
+            if (txtidcnumber.Text.Length < 5 || txtidcnumber.Text == null)
             {
                 bIsErr = true;
                 cMsg = "Invalid Card Number!";
                 txtidcnumber.Focus();
                 btn_addidc.Enabled = false;
             }
-            else if (txtidcname.Text.Length < 1 || txtidcname.Text == null)
+            else if (txtidcname.Text.Length < 5 || txtidcname.Text == null)
             {
                 bIsErr = true;
                 cMsg = "Invalid Card Name!";

@@ -182,7 +182,7 @@ namespace Dashboard
                 ddlpackageincl.Focus();
                 cMsg = "Invalid Package Inclusion!";
             }
-            else if (txtfname.Text.Length <= 2 && txtlname.Text.Length <= 0)
+            else if (txtfname.Text.Length <= 2 || txtlname.Text.Length <= 0)
             {
                 bIsErr = true;
                 txtfname.Focus();
@@ -391,7 +391,7 @@ namespace Dashboard
                 ddlpackageincl.Focus();
                 cMsg = "Invalid Package Inclusion!";
             }
-            else if (txtfname.Text.Length <= 2 && txtlname.Text.Length <= 0)
+            else if (txtfname.Text.Length <= 2 || txtlname.Text.Length <= 0)
             {
                 bIsErr = true;
                 txtfname.Focus();
@@ -601,7 +601,7 @@ namespace Dashboard
                 FileUpload.Focus();
                 cMsg = "Invalid payment proof!";
             }
-            else if (txtTranno.Text.Length <= 5 || txtTranno.Text == null || Convert.ToDecimal(txtAmount.Text) <= 0)
+            else if (txtTranno.Text.Length <= 5 || txtTranno.Text == null || !decimal.TryParse(txtAmount.Text, out decimal nAmount) || nAmount <= 0)
             {
                 bIsErr = true;
                 txtTranno.Focus();

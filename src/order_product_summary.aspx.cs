@@ -90,9 +90,9 @@ namespace Dashboard
             Dt.Columns.Add("status", typeof(System.String));
             Dt.Columns.Add("totamt", typeof(System.Decimal));
             DataRow Dr = null;
-            // Only non-cancelled orders of this member and status are listed, oldest first by
-            // server date.
-            var selectstr = "SELECT dateorder, refno, order_status, netamt FROM member_i_order WHERE idno=@idno and order_status=@order_status and iscancel=0 ORDER BY svrdate";
+            // Only non-cancelled orders of this member and status are listed, one row per order
+            // with the sum of its item lines, oldest first by server date.
+            var selectstr = "SELECT dateorder, refno, order_status, sum(netamt) as netamt FROM member_i_order WHERE idno=@idno and order_status=@order_status and iscancel=0 GROUP BY dateorder, refno, order_status ORDER BY min(svrdate)";
             using (SqlConnection cn = new SqlConnection(cnString))
             {
                 SqlCommand cmd = new SqlCommand(selectstr, cn);
@@ -149,9 +149,9 @@ namespace Dashboard
 
         protected void btnSubmit_Click(object sender, EventArgs e)
         {
-            // "NON" is the placeholder value added by LoadStatus; any other value is a status code
-            // and must parse as Int16 for the query.
-            if(ddlstatus.SelectedValue != "NON" && ddlstatus.SelectedValue != "NON")
+            // "NON" is the placeholder value added by LoadStatus and an empty list gives ""; any
+            // other value is a status code and must parse as Int16 for the query.
+            if(ddlstatus.SelectedValue != "NON" && ddlstatus.SelectedValue != "")
             {
                 GetProductOrderSummary(WebClass1.GetSessionIDNo(WebClass1.GetSessionCID()).ToString().Trim(), Convert.ToInt16(ddlstatus.SelectedValue.ToString().Trim()));
             }

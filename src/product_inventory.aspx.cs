@@ -84,9 +84,11 @@ namespace Dashboard
 
         protected void btnSubmit_Click(object sender, EventArgs e)
         {
-            // The dates are checked only for being non-empty, even when the chosen option does not
-            // use them.
-            if (this.txtFrom.Text.Length > 0 && this.txtTo.Text.Length > 0)
+            // The dates must be dates within SmallDateTime's range, even when the chosen option
+            // does not use them.
+            DateTime dFrom, dTo;
+            if (DateTime.TryParse(txtFrom.Text, out dFrom) && DateTime.TryParse(txtTo.Text, out dTo) &&
+                dFrom >= new DateTime(1900, 1, 1) && dTo < new DateTime(2079, 6, 7))
             {
                 cMsg = "";
                 LoadProducts();

@@ -88,7 +88,7 @@ namespace Dashboard
                 var result = myCmd.ExecuteScalar();
                 if (result != System.DBNull.Value)
                 {
-                    deductQty1 = Convert.ToInt16(result) * -1;
+                    deductQty1 = Convert.ToInt32(result) * -1;
                 }
                 myCmd.Dispose();
             }
@@ -102,7 +102,7 @@ namespace Dashboard
                 var result = myCmd.ExecuteScalar();
                 if (result != System.DBNull.Value)
                 {
-                    deductQty2 = Convert.ToInt16(result);
+                    deductQty2 = Convert.ToInt32(result);
                 }
                 myCmd.Dispose();
             }

@@ -926,6 +926,7 @@ namespace Dashboard
 
                     }
                     string sUrl = GetAutoRegURL(1);
+                    if (sUrl.Length > 0)
                     using (XmlReader reader = XmlReader.Create(sUrl, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit }))
                     {
                         var element = XElement.Load(reader);
@@ -974,9 +975,9 @@ namespace Dashboard
                 cm1.Parameters.Add("@cstat", SqlDbType.SmallInt).Value = cstat;
                 cm1.Parameters.Add("@country", SqlDbType.VarChar).Value = country;
                 cm1.Parameters.Add("@mobile_countrycode", SqlDbType.VarChar).Value = mobile_countrycode;
-                cm1.Parameters.Add("@mobileno", SqlDbType.Char).Value = txtmobileno.Text.ToString().Trim();
+                cm1.Parameters.Add("@mobileno", SqlDbType.Char).Value = mobileno.ToString().Trim();
                 cm1.Parameters.Add("@emailadd", SqlDbType.VarChar).Value = emailadd;
-                cm1.Parameters.Add("@homadd", SqlDbType.VarChar).Value = txtaddress.Text.ToString().Trim();
+                cm1.Parameters.Add("@homadd", SqlDbType.VarChar).Value = homeadd.ToString().Trim();
                 cm1.Parameters.Add("@pkagecod", SqlDbType.Char).Value = pkagecod;
                 cm1.Parameters.Add("@heads", SqlDbType.SmallInt).Value = heads;
                 cm1.Parameters.Add("@regdate", SqlDbType.DateTime).Value = regdate;
@@ -1044,9 +1045,9 @@ namespace Dashboard
                 object placementid = Request.QueryString["placementid"];
                 object grp = Request.QueryString["grp"];
                 this.txtbdate.Text = dSvrDate.ToShortDateString().Trim();
-                if (sponsorid != DBNull.Value &&
-                    placementid != DBNull.Value &&
-                    grp != DBNull.Value)
+                if (sponsorid != null &&
+                    placementid != null &&
+                    grp != null)
                 {
 
 
@@ -1060,7 +1061,7 @@ namespace Dashboard
                     pnl_sponsor_info.Visible = true;
                 }
 
-                if (placementid != DBNull.Value && grp != DBNull.Value)
+                if (placementid != null && grp != null)
                 {
                     string cSponsorNo = Convert.ToString(sponsorid);
                     string cPlacementNo = Convert.ToString(placementid);
@@ -1150,7 +1151,7 @@ namespace Dashboard
 
         protected void txtExistingPrimaryID_TextChanged(object sender, EventArgs e)
         {
-            string cPrimaryID = null;
+            string cPrimaryID = txtPrimaryID.Text;
             if (cPrimaryID.Trim().Length <= 0)
             {
                 cMsg = "Invalid Enteprise ID";
@@ -1177,7 +1178,7 @@ namespace Dashboard
                 txtFirstName.Text = cFirstName;
                 txtLastName.Text = cLastName;
                 txtMiddleName.Text = cMiddleName;
-                DateTime dt = Convert.ToDateTime(cBirthDate);
+                DateTime.TryParse(cBirthDate, out DateTime dt);
                 btnsubmit.Enabled = true;
             }
             lblMsg.Text = cMsg;
@@ -1374,15 +1375,18 @@ namespace Dashboard
                     bIsErr = true;
                     pnl_sponsor_info.Enabled = true;
                 }
-                pnl_sponsor_info.Enabled = false;
+                else
+                {
+                    pnl_sponsor_info.Enabled = false;
+                }
             }
 
             if (bIsErr == false)
             {
                 int nMonth, nDay, nYear;
-                bool bResult2 = int.TryParse("01/01/1900", out nMonth);
-                bool bResult3 = int.TryParse("01/01/1900", out nDay);
-                bool bResult4 = int.TryParse("01/01/1900", out nYear);
+                bool bResult2 = int.TryParse("01", out nMonth);
+                bool bResult3 = int.TryParse("01", out nDay);
+                bool bResult4 = int.TryParse("1900", out nYear);
                 if (bResult2 == false || bResult3 == false || bResult4 == false)
                 {
                     cMsg = "Invalid Birth Date";

@@ -364,7 +364,7 @@ namespace Dashboard
                 {
                     cMsg = "Expired Account!";
                 }
-                else if (((cIsAccountExpired == false) && (cLift == false)) || ((cIsAccountExpired == true) && (cLift == false)))
+                else if (((cIsAccountExpired == false) && (cLift == false)) || ((cIsAccountExpired == true) && (cLift == false)) || ((cIsAccountExpired == false) && (cLift == true)))
                 {
                     cMsg = "";
                     GetWalletBalance();
@@ -459,7 +459,7 @@ namespace Dashboard
                 {
                     pnl_bank_details.Visible = true;
                     pnl_bank_details.Enabled = true;
-                    LoadMemberBankAccounts(txtprimaryid.Text.ToString().Trim(), cbank_type);
+                    LoadMemberBankAccounts(WebClass1.GetSessionIDNo(WebClass1.GetSessionCID()), cbank_type);
                 }
                 else
                 {

@@ -57,29 +57,29 @@ namespace Dashboard
                     {
                         cmd.Dispose();
                         cn.Close();
-
-                        using (SqlConnection con = new SqlConnection(cnString))
-                        {
-                            qstr = "update profit_wallet set istransferred=@istransferred, transfer_date=@transfer_date where refno=@refno";
-
-                            using (SqlCommand cmdd = new SqlCommand(qstr, con))
-                            {
-                                cmdd.Parameters.Add("@istransferred", SqlDbType.Bit).Value = true;
-                                cmdd.Parameters.Add("@transfer_date", SqlDbType.SmallDateTime).Value = dSvrDate;
-                                cmdd.Parameters.Add("@refno", SqlDbType.Char).Value = lblConfirmReferenceNo.Text;
-                             try
-                             {
-                                 con.Open();
-                                 int nRow = cmdd.ExecuteNonQuery();
-                             }
-                             finally
-                             {
-                                 cmdd.Dispose();
-                                 con.Close();
-                             }
-                            }
-                       } //using (SqlConnection con = new SqlConnection(cnString))
                     }
+
+                    using (SqlConnection con = new SqlConnection(cnString))
+                    {
+                        qstr = "update profit_wallet set istransferred=@istransferred, transfer_date=@transfer_date where refno=@refno";
+
+                        using (SqlCommand cmdd = new SqlCommand(qstr, con))
+                        {
+                            cmdd.Parameters.Add("@istransferred", SqlDbType.Bit).Value = true;
+                            cmdd.Parameters.Add("@transfer_date", SqlDbType.SmallDateTime).Value = dSvrDate;
+                            cmdd.Parameters.Add("@refno", SqlDbType.Char).Value = lblConfirmReferenceNo.Text;
+                         try
+                         {
+                             con.Open();
+                             int nRow = cmdd.ExecuteNonQuery();
+                         }
+                         finally
+                         {
+                             cmdd.Dispose();
+                             con.Close();
+                         }
+                        }
+                   } //using (SqlConnection con = new SqlConnection(cnString))
                 }
             }
         }

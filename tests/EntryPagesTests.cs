@@ -166,6 +166,7 @@ namespace Dashboard.Tests
             string idno;
             var web = NewMember(out idno);
             Account(idno, "G" + idno.Substring(1), "Tester, Old", new DateTime(1900, 1, 1), false);
+            Db.Exec("UPDATE member_h SET expdate=@d WHERE idno=@i", "@d", new DateTime(1900, 1, 1), "@i", "G" + idno.Substring(1));
             web.Get("home.aspx");
             Assert.Contains("1/1/1901", web.Text("gv_accounts"));
         }

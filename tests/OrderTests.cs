@@ -154,10 +154,16 @@ namespace Dashboard.Tests
             string src = Regex.Match(web.Html, "<img[^>]*id=\"\\w*img_payment\"[^>]*src=\"([^\"]*)\"").Groups[1].Value;
             Assert.StartsWith("images/payments/", src);
             Assert.Equal(image, new HttpClient().GetByteArrayAsync(WebFormClient.BaseUrl + src).Result);
+            var noAmount = Payment(web, "BANK DEPOSIT");
+            noAmount["txtAmount"] = "";
+            web.Post("btnAddPayment", noAmount);
+            Assert.Equal("Invalid Transaction Number or Amount!", web.Text("lblMsg"));
             web.Post("btnAddPayment", Payment(web, "BANK DEPOSIT"));
             Assert.Equal("Payment Successfuly Saved!", web.Text("lblMsg"));
             web.Post("btnvv3", new Dictionary<string, string> {
-                { "ddlpackageincl", Option(web, "ddlpackageincl", "PRODUCT A SET") }, { "txtfname", "Maria" }, { "txtmname", "S" }, { "txtlname", "Reyes" } });
+                { "ddlpackageincl", Option(web, "ddlpackageincl", "PRODUCT A SET") }, { "txtfname", "Maria" }, { "txtmname", "S" }, { "txtlname", "" } });
+            Assert.Equal("Invalid Customer Name!", web.Text("lblMsg"));
+            web.Post("btnvv3", new Dictionary<string, string> { { "txtlname", "Reyes" } });
             Assert.Equal(refno, web.Text("lblcrefno"));
             web.Post("btnSubmit");
 
@@ -182,6 +188,8 @@ namespace Dashboard.Tests
             web.Post("btnSubmit", new Dictionary<string, string> { { "ddlstatus", "0" } });
             Assert.Contains(refno, web.Text("gv_orders"));
             Assert.Contains("PENDING", web.Text("gv_orders"));
+            Assert.Equal(2, Rows(web, "gv_orders"));   // header and the one order
+            Assert.Contains("2150.00", web.Text("gv_orders"));
             Assert.Contains("value=\"0\"", Regex.Match(web.Html, "<input[^>]*ModalPopupExtender1\"[^>]*>").Value);
 
             web.Post("ctl02\\$btnDetails");

@@ -118,6 +118,8 @@ namespace Dashboard.Tests
             web.Post("btnSubmit", F("txtFrom", "4/1/2024", "txtTo", "4/15/2024"));
             var rows = Grid(web.Html, "gv_productlist").Skip(1).ToList();
             Assert.Equal(new[] { "4/15/2024", "P2" + ids[1], "4", "2,400.00" }, new[] { rows.Single()[1], rows[0][2], rows[0][5], rows[0][6] });
+            web.Post("btnSubmit", F("txtFrom", "4/31/2024", "txtTo", "4/15/2024"));
+            Assert.Equal("Invalid Date Ranged!", web.Text("lblMsg"));
         }
 
         [Fact]

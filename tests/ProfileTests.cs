@@ -99,6 +99,8 @@ namespace Dashboard.Tests
             var web = LoggedIn(id, "secret1");
             web.Post("btnUpdateProfile", new Dictionary<string, string> { { "txtemailadd", "" } });
             Assert.Equal("Invalid Email Address!", web.Text("lblpfMsg"));
+            web.Post("btnUpdateProfile", new Dictionary<string, string> { { "txtemailadd", id + "@example.com" }, { "txtemmobileno", "9181234567" }, { "txtemcontactperson", "MARIA CRUZ" }, { "txtbdate", "5/32/1980" } });
+            Assert.Equal("Invalid Birth Date!", web.Text("lblpfMsg"));
             Assert.Equal(id + "@example.com", Db.Scalar("SELECT emailadd FROM member_o WHERE idno=@id", "@id", id));
         }
 
@@ -112,6 +114,12 @@ namespace Dashboard.Tests
             web.Post("btnaddbank", new Dictionary<string, string> { { "txtaccountno", "09170000001" }, { "txtaccountname", "Juan Cruz" } });
             Assert.Contains("09170000001", web.Text("gv_bank_list"));
             Assert.Equal("JUAN CRUZ", Db.Scalar("SELECT account_name FROM member_bank_info WHERE primaryid=@id", "@id", id));
+            // A bank's card image is kept as a .jpg under the member's and the account's numbers.
+            web.Post(null, new Dictionary<string, string> { { "ddlbanklist", "1" } }, "ddlbanklist");
+            var fields = new Dictionary<string, string> { { "txtaccountno", "5500112233" }, { "txtaccountname", "Juan Cruz" } };
+            web.Post("btn_uploadfront", fields, files: new Dictionary<string, Tuple<string, byte[]>> { { "fileupload_front", Tuple.Create("card.png", new byte[] { 1, 2 }) } });
+            web.Post("btnaddbank", fields);
+            Assert.Equal("~/images/member_atm/" + id + "_5500112233_card.jpg", Db.Scalar("SELECT img_front FROM member_bank_info WHERE primaryid=@id AND account_no='5500112233'", "@id", id));
         }
 
         [Fact]

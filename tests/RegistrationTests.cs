@@ -105,6 +105,7 @@ namespace Dashboard.Tests
             var card = Card("NEW", 1, null, "WRONGPIN");
             var web = new WebFormClient();
             web.Get("signup.aspx");
+            Assert.DoesNotContain("disabled", Regex.Match(web.Html, "<input[^>]*txtSponsorNo[^>]*>").Value);   // no sponsor in the link: typed in
             var fields = CardFields(card);
             fields["txtPinNo"] = "0000000";
             web.Post(null, fields, "txtIDNo");
@@ -129,6 +130,8 @@ namespace Dashboard.Tests
             var card = Card("ADD", 3, primary, "PRIMARY");
             var web = new WebFormClient();
             web.Login("admin", "admin123");
+            web.Get("addaccount.aspx");   // opened without its query string, the page still shows
+            Assert.Contains("txtReferenceNo", web.Html);
             web.Get("addaccount.aspx?primaryid=" + primary + "&placementid=" + primary + "&grp=2");
             web.Post(null, CardFields(card), "txtIDNo");
             Assert.Equal("", web.Text("lblMsg"));

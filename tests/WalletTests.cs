@@ -112,6 +112,24 @@ namespace Dashboard.Tests
         }
 
         [Fact]
+        public void WithExpiryEnforcedAValidAccountShowsItsBalance()
+        {
+            var ids = WalletMembers.LoggedIn(web, "W");
+            WalletMembers.Wallet(ids[0], "C" + ids[0], 100, 600);
+            Db.Exec("INSERT INTO system_status (trantype, stat) VALUES (13, 1)");
+            try
+            {
+                web.Get("wallet.aspx");
+                web.Post(null, F("ddlaccounts", ids[0]), "ddlaccounts");
+                Assert.Equal("600.00", Value(web.Html, "txtAvailableBalance"));
+            }
+            finally
+            {
+                Db.Exec("DELETE FROM system_status WHERE trantype=13");
+            }
+        }
+
+        [Fact]
         public void TransferMovesFundsToOwnAccount()
         {
             var ids = WalletMembers.LoggedIn(web, "W");
