@@ -355,7 +355,7 @@ namespace Dashboard
                 ddlgender.Focus();
                 cMsg = "Invalid Gender!";
             }
-            else if (txtbdate.Text == "01/01/1900" || !DateTime.TryParse(txtbdate.Text, out DateTime bdate))
+            else if (txtbdate.Text == "01/01/1900" || !DateTime.TryParse(txtbdate.Text, out _))
             {
                 bIsErr = true;
                 txtbdate.Focus();

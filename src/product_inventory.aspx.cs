@@ -86,9 +86,9 @@ namespace Dashboard
         {
             // The dates must be dates within SmallDateTime's range, even when the chosen option
             // does not use them.
-            DateTime dFrom, dTo;
+            DateTime dFrom, dTo, dLowest = new DateTime(1900, 1, 1), dHighest = new DateTime(2079, 6, 6);
             if (DateTime.TryParse(txtFrom.Text, out dFrom) && DateTime.TryParse(txtTo.Text, out dTo) &&
-                dFrom >= new DateTime(1900, 1, 1) && dTo < new DateTime(2079, 6, 7))
+                dFrom >= dLowest && dTo >= dLowest && dFrom <= dHighest && dTo <= dHighest)
             {
                 cMsg = "";
                 LoadProducts();
