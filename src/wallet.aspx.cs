@@ -510,6 +510,7 @@ namespace Dashboard
             {
                 bIsErr = true;
                 cMsg = "Invalid Bank or Mobile Wallet Details!";
+                lblMsg.Text = cMsg;
                 return;
             }
             else
