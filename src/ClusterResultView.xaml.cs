@@ -217,27 +217,25 @@ namespace Dashboard
                     Vertice jVertice = vertices[jCluster];
 
                     //确保只有一条边
-                    bool flag = false;
+                    bool edgeExists = false;
                     // The scan is linear over the edges built so far, so building the graph is
                     // quadratic in the number of edges. When [i][j] and [j][i] hold different
                     // values, the weight of the direction reached first is kept.
                     foreach (Edge edge in edges)
                     {
-                        Edge e = edge;
-
-                        if (e.FromVertice == iVertice && e.ToVertice == jVertice)
+                        if (edge.FromVertice == iVertice && edge.ToVertice == jVertice)
                         {
-                            flag = true;
+                            edgeExists = true;
                             break;
                         }
-                        else if (e.FromVertice == jVertice && e.ToVertice == iVertice)
+                        else if (edge.FromVertice == jVertice && edge.ToVertice == iVertice)
                         {
-                            flag = true;
+                            edgeExists = true;
                             break;
                         }
                     }
 
-                    if (!flag)
+                    if (!edgeExists)
                     {
                         Edge edge = new Edge(iVertice, jVertice, clusterDistances[iCluster][jCluster], "");
                         edges.Add(edge);
@@ -297,23 +295,22 @@ namespace Dashboard
                 {
                     Vertice jVertice = vertices[jDoc];
 
-                    bool flag = false;
+                    bool edgeExists = false;
                     foreach (Edge edge in edges)
                     {
-                        Edge e = edge;
-                        if (e.FromVertice == iVertice && e.ToVertice == jVertice)
+                        if (edge.FromVertice == iVertice && edge.ToVertice == jVertice)
                         {
-                            flag = true;
+                            edgeExists = true;
                             break;
                         }
-                        else if (e.FromVertice == jVertice && e.ToVertice == iVertice)
+                        else if (edge.FromVertice == jVertice && edge.ToVertice == iVertice)
                         {
-                            flag = true;
+                            edgeExists = true;
                             break;
                         }
                     }
 
-                    if (!flag)
+                    if (!edgeExists)
                     {
                         Edge edge = new Edge(iVertice, jVertice, docDistances[iDoc][jDoc],"");
                         edges.Add(edge);
