@@ -22,10 +22,10 @@ namespace Dashboard {
         public ClusterDendrogram() {
             InitializeComponent();
 
-            this.SizeChanged += new SizeChangedEventHandler(ClusterDunDrDiagram_SizeChanged);
+            this.SizeChanged += new SizeChangedEventHandler(ClusterDendrogram_SizeChanged);
         }
 
-        private void ClusterDunDrDiagram_SizeChanged(object sender, SizeChangedEventArgs e) {
+        private void ClusterDendrogram_SizeChanged(object sender, SizeChangedEventArgs e) {
         }
 
         /// <summary>
@@ -94,9 +94,9 @@ namespace Dashboard {
                         results[dist] = terms;
 
                     } else {
-                        List<string> docs = new List<string>();
-                        docs.Add(key);
-                        results.Add(dist, docs);
+                        List<string> terms = new List<string>();
+                        terms.Add(key);
+                        results.Add(dist, terms);
                     }
                 }
             }
@@ -159,14 +159,14 @@ namespace Dashboard {
             int id = 0;
             foreach (LeafData docLeaf in docLeaves) {
                 // Every leaf is expected to have a parent; a null Parent throws here.
-                BinaryHierarchicalData p = docLeaf.Parent;
-                bool dpL = (p.LeftLeaf != null && p.LeftLeaf.ID == docLeaf.ID);
+                BinaryHierarchicalData docParent = docLeaf.Parent;
+                bool docIsLeftLeaf = (docParent.LeftLeaf != null && docParent.LeftLeaf.ID == docLeaf.ID);
 
                 Dictionary<LeafData, int> termIDs = new Dictionary<LeafData, int>();
 
                 foreach (LeafData termLeaf in termLeaves) {
-                    BinaryHierarchicalData p2 = termLeaf.Parent;
-                    bool pL2 = (p2.LeftLeaf != null && p2.LeftLeaf.ID == termLeaf.ID);
+                    BinaryHierarchicalData termParent = termLeaf.Parent;
+                    bool termIsLeftLeaf = (termParent.LeftLeaf != null && termParent.LeftLeaf.ID == termLeaf.ID);
 
                     id++;
                     termIDs.Add(termLeaf, id);
