@@ -37,14 +37,11 @@ namespace Dashboard {
             // are cleared first to avoid duplicates.
             treeData.Nodes.Clear();
 
-            Liquid.Node Node1 = new Liquid.Node("Clusters", "Clusters");
-            treeData.Nodes.Add(Node1);
+            treeData.Nodes.Add(new Liquid.Node("Clusters", "Clusters"));
 
-            Liquid.Node Node2 = new Liquid.Node("Reports", "Reports");
-            treeData.Nodes.Add(Node2);
+            treeData.Nodes.Add(new Liquid.Node("Reports", "Reports"));
 
-            Liquid.Node Node3 = new Liquid.Node("Networks", "Networks");
-            treeData.Nodes.Add(Node3);
+            treeData.Nodes.Add(new Liquid.Node("Networks", "Networks"));
 
             // All four keys must come back in the settings result. The later indexer reads throw
             // KeyNotFoundException for any missing key.
