@@ -58,15 +58,15 @@ namespace Dashboard
 
            foreach (int clusterID in output.ClusteredDocs.Keys)
            {
-               Dictionary<int, TermDetail> dict = new Dictionary<int, TermDetail>();
+               Dictionary<int, TermDetail> clusterTerms = new Dictionary<int, TermDetail>();
 
                foreach(int docID in output.ClusteredDocs[clusterID])
                {
                    foreach(int termID in output.DocTermFreqs[docID].Keys)
                    {
-                       if(dict.ContainsKey(termID))
+                       if(clusterTerms.ContainsKey(termID))
                        {
-                           TermDetail td=dict[termID];
+                           TermDetail td=clusterTerms[termID];
                            td.Docs+=1;
                            td.Freq+=output.DocTermFreqs[docID][termID];
                        }
@@ -76,7 +76,7 @@ namespace Dashboard
                            // A shared object would have its counts added twice.
                            TermDetail td = new TermDetail() { Docs = 1, Freq = output.DocTermFreqs[docID][termID], TermID = termID,
                                                               Weight = output.TermWeights[termID], Word = output.AllTerms[termID] };
-                           dict.Add(termID, td);
+                           clusterTerms.Add(termID, td);
                        }
 
                        if (all.ContainsKey(termID))
@@ -100,7 +100,7 @@ namespace Dashboard
                    }
                }
 
-               termDetails.Add(clusterID, dict);
+               termDetails.Add(clusterID, clusterTerms);
            }
 
            termDetails.Add(0, all);
