@@ -162,14 +162,14 @@ namespace Dashboard {
                 BinaryHierarchicalData docParent = docLeaf.Parent;
                 bool docIsLeftLeaf = (docParent.LeftLeaf != null && docParent.LeftLeaf.ID == docLeaf.ID);
 
-                Dictionary<LeafData, int> termIDs = new Dictionary<LeafData, int>();
+                Dictionary<LeafData, int> termCellIDs = new Dictionary<LeafData, int>();
 
                 foreach (LeafData termLeaf in termLeaves) {
                     BinaryHierarchicalData termParent = termLeaf.Parent;
                     bool termIsLeftLeaf = (termParent.LeftLeaf != null && termParent.LeftLeaf.ID == termLeaf.ID);
 
                     id++;
-                    termIDs.Add(termLeaf, id);
+                    termCellIDs.Add(termLeaf, id);
 
                     toolTips.Add(id, termLeaf.Label);
                     // The weight depends only on the term, so every document row shows the same
@@ -182,7 +182,7 @@ namespace Dashboard {
                     cellTips.Add(id, "tool tip ... " + id);
                     cellData.Add(id, weight);
                 }
-                heatmap.Add(docLeaf, termIDs);
+                heatmap.Add(docLeaf, termCellIDs);
             }
 
             // IsChecked.Value throws if a checkbox is ever null, so the checkboxes must stay

@@ -83,7 +83,7 @@ namespace Dashboard
                 {
                     docTitles.Add(iDoc, output.DocTitles[iDoc]);
 
-                    Dictionary<int, double> d = new Dictionary<int, double>();
+                    Dictionary<int, double> iDocDistances = new Dictionary<int, double>();
 
                     foreach (int jDoc in docs)
                     {
@@ -100,11 +100,11 @@ namespace Dashboard
                                      && output.DocDocDistances[jDoc].ContainsKey(iDoc))
                                 jDist = output.DocDocDistances[jDoc][iDoc];
 
-                            d.Add(jDoc, jDist);
+                            iDocDistances.Add(jDoc, jDist);
                         }
                     }
 
-                    docDistances.Add(iDoc,d);
+                    docDistances.Add(iDoc,iDocDistances);
                 }
 
                 ClusterNode node = new ClusterNode();
