@@ -20,7 +20,7 @@ namespace Dashboard
         /// <summary>
         /// Shows the hovered NaviButton's title. Other senders are ignored.
         /// </summary>
-        private void ButtonSeven_MouseMove(object sender, MouseEventArgs e)
+        private void NaviButton_MouseMove(object sender, MouseEventArgs e)
         {
             NaviButton btn = sender as NaviButton;
             if (btn == null)
