@@ -94,14 +94,13 @@ namespace Dashboard
             long hoursThisDay = 0;
             long hoursTotal = 0;
 
-            DateTime dtIterator = dateStart;
             TimeSpan oneDay = new TimeSpan(1, 0, 0, 0);
 
             // Both ends are inclusive and one query runs per day; 1 to 3 March makes three calls,
             // and an end before the start returns "0".
-            for (DateTime l = dtIterator; l <= dateEnd; l += oneDay)
+            for (DateTime day = dateStart; day <= dateEnd; day += oneDay)
             {
-                hoursThisDay = getHoursForDate(l, thisClientOnly);
+                hoursThisDay = getHoursForDate(day, thisClientOnly);
                 hoursTotal = hoursTotal + hoursThisDay;
             }
 
@@ -115,12 +114,11 @@ namespace Dashboard
             long requestsThisDay = 0;
             long requestsTotal = 0;
 
-            DateTime dtIterator = dateStart;
             TimeSpan oneDay = new TimeSpan(1, 0, 0, 0);
 
-            for (DateTime l = dtIterator; l <= dateEnd; l += oneDay)
+            for (DateTime day = dateStart; day <= dateEnd; day += oneDay)
             {
-                requestsThisDay = getLicenseRequestsForDate(l, thisClientOnly);
+                requestsThisDay = getLicenseRequestsForDate(day, thisClientOnly);
                 requestsTotal = requestsTotal + requestsThisDay;
             }
 
@@ -135,11 +133,10 @@ namespace Dashboard
             disposeSqlDataSetObject();
             dataTableCreate("clientActivity_Ranged");
 
-            DateTime dtIterator = dateStart;
             TimeSpan oneDay = new TimeSpan(1, 0, 0, 0);
 
-            for (DateTime l = dtIterator; l <= dateEnd; l += oneDay)
-                getLicenseRequestsData_ForDate(l);
+            for (DateTime day = dateStart; day <= dateEnd; day += oneDay)
+                getLicenseRequestsData_ForDate(day);
 
         }
         public void getUserNamesDistinct_DateRanged_FillDataSet(DateTime dateStart, DateTime dateEnd)
@@ -147,11 +144,10 @@ namespace Dashboard
             disposeSqlDataSetObject();
             dataTableCreate("userNamesDistinct_Ranged");
 
-            DateTime dtIterator = dateStart;
             TimeSpan oneDay = new TimeSpan(1, 0, 0, 0);
 
-            for (DateTime l = dtIterator; l <= dateEnd; l += oneDay)
-                getUserNamesDistinct_ForDate(l);
+            for (DateTime day = dateStart; day <= dateEnd; day += oneDay)
+                getUserNamesDistinct_ForDate(day);
         }
 
         public void getLicenseRequestsData_ForDate(DateTime dateTime)
