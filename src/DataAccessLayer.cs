@@ -155,14 +155,14 @@ namespace Dashboard
             // Each day lives in its own table named by the date, so 5 March 2016 reads table
             // 2016_03_05.
             string year_month_date = dateTimeConvertToAseString(dateTime, "_", false);
-            string cName_clientName;
+            string clientName;
 
             // Names shorter than three characters, including the empty default, count as unset and
             // trigger a registry lookup on every call.
             if (_clientName.Length < 3)
-                cName_clientName = getClientName();
+                clientName = getClientName();
             else
-                cName_clientName = _clientName;
+                clientName = _clientName;
 
             // The table name cannot be a parameter, so it is joined into the text; only the client
             // name is bound.
@@ -172,7 +172,7 @@ namespace Dashboard
 
             try
             {
-                dataTableFill(sqlResultsQuery, new MySqlParameter("@clientName", cName_clientName));
+                dataTableFill(sqlResultsQuery, new MySqlParameter("@clientName", clientName));
             }
             catch (Exception err)
             {
@@ -184,12 +184,12 @@ namespace Dashboard
         public void getUserNamesDistinct_ForDate(DateTime dateTime)
         {
             string year_month_date = dateTimeConvertToAseString(dateTime, "_", false);
-            string cName_clientName;
+            string clientName;
 
             if (_clientName.Length < 3)
-                cName_clientName = getClientName();
+                clientName = getClientName();
             else
-                cName_clientName = _clientName;
+                clientName = _clientName;
 
             string sqlResultsQuery = "SELECT DISTINCT userName FROM " 
                                       + year_month_date 
@@ -197,7 +197,7 @@ namespace Dashboard
 
             try
             {
-                dataTableFill(sqlResultsQuery, new MySqlParameter("@clientName", cName_clientName));
+                dataTableFill(sqlResultsQuery, new MySqlParameter("@clientName", clientName));
             }
             catch (Exception err)
             {
@@ -216,13 +216,13 @@ namespace Dashboard
             // Without the filter the count covers every client in that day's table.
             if (filterResults)
             {
-                string cName_clientName;
+                string clientName;
                 if (_clientName.Length < 3)
-                    cName_clientName = getClientName();
+                    clientName = getClientName();
                 else
-                    cName_clientName = _clientName;
+                    clientName = _clientName;
                 sqlResultsQuery = "SELECT COUNT(id) FROM " + year_month_date + " WHERE clientName = @clientName";
-                parameters = new MySqlParameter[] { new MySqlParameter("@clientName", cName_clientName) };
+                parameters = new MySqlParameter[] { new MySqlParameter("@clientName", clientName) };
             }
             else
             {
@@ -268,13 +268,13 @@ namespace Dashboard
             MySqlParameter[] parameters;
             if (filterResults)
             {
-                string cName_clientName;
+                string clientName;
                 if (_clientName.Length < 3)
-                    cName_clientName = getClientName();
+                    clientName = getClientName();
                 else
-                    cName_clientName = _clientName;
+                    clientName = _clientName;
                 sqlResultsQuery = "SELECT clientName, MIN(logTime), MAX(logTime) FROM " + year_month_date + " WHERE clientName = @clientName";
-                parameters = new MySqlParameter[] { new MySqlParameter("@clientName", cName_clientName) };
+                parameters = new MySqlParameter[] { new MySqlParameter("@clientName", clientName) };
             }
             else
             {
