@@ -316,10 +316,10 @@ namespace Dashboard
             { 
                 // Uses the static today stamp, padded like the names from
                 // dateTimeConvertToAseString.
-                string myConnectionString = "SELECT COUNT(*) userName,activityType,logTime FROM " + today + " WHERE clientName=@clientName";
+                string query = "SELECT COUNT(*) userName,activityType,logTime FROM " + today + " WHERE clientName=@clientName";
                 _mySqlConnection.Open();
 
-                MySqlCommand myCommand = new MySqlCommand(myConnectionString, _mySqlConnection);
+                MySqlCommand myCommand = new MySqlCommand(query, _mySqlConnection);
                 myCommand.Parameters.AddWithValue("@clientName", _clientName);
                 MySqlDataReader myReader = myCommand.ExecuteReader();
                 myReader.Read();
