@@ -54,9 +54,9 @@ namespace Dashboard
 
         }
 
-        public DataAccessLayer(string value)
+        public DataAccessLayer(string serialNumber)
         {
-            _serialNumber = value;
+            _serialNumber = serialNumber;
         }
 
         #region CLIENT NAME FINISHED
