@@ -31,8 +31,8 @@ namespace Dashboard
 			{
 				// If several credential rows match, the last one read wins.
 				SqlCommand sqlcmd = new SqlCommand("SELECT api_type, api_brand, api_key, api_clientid, api_client_company FROM system_api_cred WHERE api_type=@api_type and api_brand=@api_brand", conn);
-				sqlcmd.Parameters.Add("@api_type", SqlDbType.Char).Value = (object)api_type;
-				sqlcmd.Parameters.Add("@api_brand", SqlDbType.Char).Value = (object)api_brand;
+				sqlcmd.Parameters.Add("@api_type", SqlDbType.Char).Value = api_type;
+				sqlcmd.Parameters.Add("@api_brand", SqlDbType.Char).Value = api_brand;
 
 				conn.Open();
 				SqlDataReader reader = sqlcmd.ExecuteReader();
@@ -73,9 +73,9 @@ namespace Dashboard
 					using (SqlConnection conn1 = new SqlConnection(cnString))
 					{
 						SqlCommand sqlcmd1 = new SqlCommand("SELECT api_url FROM system_api_urls WHERE api_type=@api_type and api_brand=@api_brand and api_function=@api_function", conn1);
-						sqlcmd1.Parameters.Add("@api_type", SqlDbType.Char).Value = (object)api_type;
-						sqlcmd1.Parameters.Add("@api_brand", SqlDbType.Char).Value = (object)api_brand;
-						sqlcmd1.Parameters.Add("@api_function", SqlDbType.Char).Value = (object)api_function;
+						sqlcmd1.Parameters.Add("@api_type", SqlDbType.Char).Value = api_type;
+						sqlcmd1.Parameters.Add("@api_brand", SqlDbType.Char).Value = api_brand;
+						sqlcmd1.Parameters.Add("@api_function", SqlDbType.Char).Value = api_function;
 
 						conn1.Open();
 						SqlDataReader reader1 = sqlcmd1.ExecuteReader();

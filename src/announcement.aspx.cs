@@ -161,14 +161,14 @@ namespace Dashboard
                 SqlCommand sqlcmd = new SqlCommand(query, conn);
                 // The date goes in as a culture-formatted string that SqlClient must convert to
                 // smalldatetime, so parsing depends on the server culture.
-                sqlcmd.Parameters.Add("@svrdate", SqlDbType.SmallDateTime).Value = (object)dSvrDate.ToString();
-                sqlcmd.Parameters.Add("@dateposted", SqlDbType.SmallDateTime).Value = (object)dSvrDate.ToString();
-                sqlcmd.Parameters.Add("@idno", SqlDbType.Char).Value = (object)cIDNo.ToString().Trim();
+                sqlcmd.Parameters.Add("@svrdate", SqlDbType.SmallDateTime).Value = dSvrDate.ToString();
+                sqlcmd.Parameters.Add("@dateposted", SqlDbType.SmallDateTime).Value = dSvrDate.ToString();
+                sqlcmd.Parameters.Add("@idno", SqlDbType.Char).Value = cIDNo.ToString().Trim();
                 // The memo id and type are always saved as zero, not as the values LoadMemo read.
-                sqlcmd.Parameters.Add("@memoid", SqlDbType.SmallInt).Value = (object)0;
-                sqlcmd.Parameters.Add("@memo_type", SqlDbType.SmallInt).Value = (object)0;
-                sqlcmd.Parameters.Add("@isagreed", SqlDbType.Bit).Value = (object)(true);
-                sqlcmd.Parameters.Add("@stat", SqlDbType.Bit).Value = (object)(true);
+                sqlcmd.Parameters.Add("@memoid", SqlDbType.SmallInt).Value = 0;
+                sqlcmd.Parameters.Add("@memo_type", SqlDbType.SmallInt).Value = 0;
+                sqlcmd.Parameters.Add("@isagreed", SqlDbType.Bit).Value = true;
+                sqlcmd.Parameters.Add("@stat", SqlDbType.Bit).Value = true;
                 try
                 {
                     conn.Open();

@@ -385,9 +385,9 @@ namespace Dashboard
 
                             expirationdt = Convert.ToDateTime(dr2["expdate"]);
 
-                            nWalletRenewalPV = Convert.ToDecimal(Dashboard.WebClass1.GetWalletPVBalance_Renewal(dr2["idno"].ToString().Trim()));
+                            nWalletRenewalPV = Dashboard.WebClass1.GetWalletPVBalance_Renewal(dr2["idno"].ToString().Trim());
 
-                            nWalletProductPV = Convert.ToDecimal(Dashboard.WebClass1.GetWalletPVBalance_Product(dr2["idno"].ToString().Trim()));
+                            nWalletProductPV = Dashboard.WebClass1.GetWalletPVBalance_Product(dr2["idno"].ToString().Trim());
 
                             nWalletRenewalPTS = nWalletRenewalPV / 1440;
 
@@ -405,11 +405,11 @@ namespace Dashboard
                             dr["recip"] = dr2["recip"].ToString().Trim();
                             dr["endbal_a"] = Convert.ToInt64(dr2["endbal_a"]);
                             dr["endbal_b"] = Convert.ToInt64(dr2["endbal_b"]);
-                            dr["totalcomm"] = Convert.ToDecimal(Dashboard.WebClass1.GetTotalCommission(dr2["idno"].ToString().Trim()));
+                            dr["totalcomm"] = Dashboard.WebClass1.GetTotalCommission(dr2["idno"].ToString().Trim());
                             dr["wallet_renewal"] = Convert.ToInt64(nWalletRenewalPTS).ToString() + " " + "Pts";
                             dr["wallet_product"] = Convert.ToInt64(nWalletProductPTS).ToString() + " " + "Pts";
                             dr["days_expired"] = Convert.ToInt64(dr2["days_expired"]);
-                            dr["wallet_bal"] = Convert.ToDecimal(Dashboard.WebClass1.GetWalletBalance(dr2["idno"].ToString().Trim()));
+                            dr["wallet_bal"] = Dashboard.WebClass1.GetWalletBalance(dr2["idno"].ToString().Trim());
 
                             dt.Rows.Add(dr);
                         }

@@ -212,7 +212,7 @@ namespace Dashboard
                 }
             }
             txtrefno.Text = txtrefno.Text;
-            disc = selpri * Convert.ToDecimal(WebClass1.GetMemberDiscountRate(txtprimaryid.Text.ToString().Trim()));
+            disc = selpri * WebClass1.GetMemberDiscountRate(txtprimaryid.Text.ToString().Trim());
             discounted_amt = selpri - disc;
             txtSelPri.Text =string.Format("{0:N}", selpri);
             txtItemPrice.Text = string.Format("{0:N}", discounted_amt);
@@ -228,7 +228,7 @@ namespace Dashboard
             if (ddlItem.SelectedIndex > 0)
             {
                 decimal listPrice = GetItemSellingPrice(ddlItem.SelectedValue);
-                decimal memberDisc = listPrice * Convert.ToDecimal(WebClass1.GetMemberDiscountRate(txtprimaryid.Text.ToString().Trim()));
+                decimal memberDisc = listPrice * WebClass1.GetMemberDiscountRate(txtprimaryid.Text.ToString().Trim());
                 selpri = Math.Round(listPrice, 2, MidpointRounding.AwayFromZero);
                 price = Math.Round(listPrice - memberDisc, 2, MidpointRounding.AwayFromZero);
             }

@@ -254,8 +254,8 @@ namespace Dashboard
                 myReader.Dispose();
                 myCon.Close();
 
-                nBalPointsR = Convert.ToDecimal(WebClass1.GetWalletPVBalance_Renewal(idno));
-                nBalPointsP = Convert.ToDecimal(WebClass1.GetWalletPVBalance_Product(idno));
+                nBalPointsR = WebClass1.GetWalletPVBalance_Renewal(idno);
+                nBalPointsP = WebClass1.GetWalletPVBalance_Product(idno);
 
                 ncPointsR = nBalPointsR / 1440.00M;
                 ncPointsP = nBalPointsP / 1440.00M;

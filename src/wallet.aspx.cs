@@ -354,7 +354,7 @@ namespace Dashboard
         protected void ddlIDNumber_SelectedIndexChanged(object sender, EventArgs e)
         {
             bool cIsAccountExpired = false;
-            bool cLift = Convert.ToBoolean(WebClass1.GetSystemStatus(13));
+            bool cLift = WebClass1.GetSystemStatus(13);
             if (ddlaccounts.SelectedValue != "NON")
             {
                 txtIDNumber.Text = ddlaccounts.SelectedValue.ToString().Trim();
@@ -623,7 +623,7 @@ namespace Dashboard
                             }
                             else if (ddlTransactionType.SelectedValue != "200")
                             {
-                                pfee = Convert.ToDecimal(WebClass1.GetBankProcessingFee(Convert.ToInt16(ddlbanklist.SelectedValue)));
+                                pfee = WebClass1.GetBankProcessingFee(Convert.ToInt16(ddlbanklist.SelectedValue));
                             }
                         }
                         com.Dispose();
