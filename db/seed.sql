@@ -1,4 +1,4 @@
--- Rows a fresh database needs so that every job can start (T-SQL, batches separated by GO).
+-- Rows a fresh database needs so that every page can be used (T-SQL, batches separated by GO).
 -- Root member: ID 01000000 (primary id of itself, top of the binary tree, no upline)
 --   web login: user name admin, password admin123 (web_users holds lowercase hex MD5 of both)
 -- Activation card for a first signup (account type NEW, 1 head, package STARTER, not taken):

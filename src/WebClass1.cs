@@ -22,13 +22,11 @@ namespace Dashboard
         public DateTime dSvrDate = DateTime.Now;
         public static string GetConnectionString()
         {
-            string ConnectionString = ConfigurationManager.ConnectionStrings["cnstr"].ConnectionString;
-            return ConnectionString;
+            return ConfigurationManager.ConnectionStrings["cnstr"].ConnectionString;
         }
         public static DateTime GetSeverDate()
         {
-            DateTime dDate = DateTime.Now;
-            return dDate;
+            return DateTime.Now;
         }
         /// <summary>
         /// Hex-encodes the MD5 of the UTF-8 bytes as 32 lowercase characters. The coded user name

@@ -17,8 +17,7 @@ namespace Dashboard.Model
     {
         public static string GetConnectionString()
         {
-            string cnString = System.Configuration.ConfigurationManager.ConnectionStrings["cnstr"].ConnectionString;
-            return cnString;
+            return System.Configuration.ConfigurationManager.ConnectionStrings["cnstr"].ConnectionString;
         }
 
         public static decimal GetWalletBalance(string idno)
