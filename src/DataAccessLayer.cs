@@ -348,7 +348,7 @@ namespace Dashboard
                 contents = contents + string.Join("\t", row.ItemArray) + "\r\n";
             return contents;
         }
-        public void dataTableSchemaToString(string fileName)
+        public void dataTableSchemaToFile(string fileName)
         {
             _dataTable.WriteXmlSchema(fileName, true);
         }
