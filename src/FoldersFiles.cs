@@ -50,11 +50,11 @@ namespace Dashboard
         public ArrayList fileReadLines(string sPath, string sFileName, string sExtension) // reads all lines into an ArrayList
         {
             ArrayList arlFileReadLines = new ArrayList();
-            string arg = sPath + "\\" + sFileName + "." + sExtension;
+            string sFilePathName = sPath + "\\" + sFileName + "." + sExtension;
 
-            if (File.Exists(arg))
+            if (File.Exists(sFilePathName))
             {
-                StreamReader oStreamReader = new StreamReader(arg);
+                StreamReader oStreamReader = new StreamReader(sFilePathName);
                 string TextReaderLine = oStreamReader.ReadLine();
                 while (TextReaderLine != null)
                 {
