@@ -311,7 +311,7 @@ namespace Dashboard
         {
             // Sets the member so later per-day queries skip the registry lookup.
             _clientName = getClientName(); // this line will ascertain/set the class member _clientName value
-            MessageBox.Show(_clientName.ToString());
+            MessageBox.Show(_clientName);
             try 
             { 
                 // Uses the static today stamp, padded like the names from
